@@ -150,7 +150,7 @@ namespace DataCollectionSystem
 
         public void RelayCtrlOnAll()
         {
-            CommonLib.LOG.LogStorage.Logs.Add(CommonLib.LOG.LogLevel.Warning, "继电器闭合");
+            global::CommonLib.LOG.LogStorage.Logs.Add(global::CommonLib.LOG.LogLevel.Warning, "继电器闭合");
             foreach (var item in RelayON)
             {
                 // Each frame waits 100 ms before it is sent, so switching all five relays blocks
@@ -162,7 +162,7 @@ namespace DataCollectionSystem
 
         public void RelayCtrlOffAll()
         {
-            CommonLib.LOG.LogStorage.Logs.Add(CommonLib.LOG.LogLevel.Warning, "继电器断开");
+            global::CommonLib.LOG.LogStorage.Logs.Add(global::CommonLib.LOG.LogLevel.Warning, "继电器断开");
             foreach (var item in RelayOff)
             {
                 Thread.Sleep(100);

@@ -1,4 +1,3 @@
-using CalcCommon;
 using CommonLib.Config;
 using CommonLib.DAQ;
 using CommonLib.LOG;
@@ -1020,7 +1019,7 @@ namespace DataCollectionSystem
         }
 
         #region 设置图表控件右键菜单显示中文
-        private void zedGraphControl1_ContextMenuBuilder(ZedGraphControl sender, ContextMenuStrip menuStrip, Point mousePt) 
+        private void zedGraphControl1_ContextMenuBuilder(ZedGraphControl sender, ContextMenuStrip menuStrip, Point mousePt, ZedGraphControl.ContextMenuObjectState objState)
         {   
             //修改右键菜单显示为本土化语言
             foreach (ToolStripMenuItem item in menuStrip.Items)

@@ -1,7 +1,6 @@
 using CommonLib.DAQ;
 using CommonLib.IO.File;
 using CommonLib.LOG;
-using DevComponents.DotNetBar;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

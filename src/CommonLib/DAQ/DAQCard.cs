@@ -619,7 +619,7 @@ namespace CommonLib.DAQ
 			ListWavFile = new List<WaveFile>(2);
 			for (int i = 0; i < 2; i++)
 			{
-				WaveFile waveFile = new WaveFile(SampleRate: 1000, SamplePerSecond: 32000);
+				WaveFile waveFile = new WaveFile(len: 1000, freq: 32000);
 				waveFile.Init_Write_Stream(CardNO, ListWavFile.Count);
 				// Seconds times 32000 samples, so 60 seconds gives 1,920,000 samples.
 				var totalSamples = MainForm.configValue.SaveSampleTimeSecond * 32000;

@@ -95,7 +95,7 @@ namespace CommonLib.IO
                     string destFilePath = Path.Combine(DestPath, fileinfo.Name);
                     // When bOverWrite is false, an existing target throws and the whole copy
                     // stops.
-                    File.Copy(filePath, destFilePath, bOverWrite);
+                    System.IO.File.Copy(filePath, destFilePath, bOverWrite);
                 }
 
                 foreach (DirectoryInfo subDir in directoryInfo)
@@ -222,7 +222,7 @@ namespace CommonLib.IO
                 List<FileInfo> fileInfos = GetAllFilesInDirectory(Dir);
                 foreach (FileInfo file in fileInfos)
                 {
-                    File.Delete(file.FullName);
+                    System.IO.File.Delete(file.FullName);
                 }
 
                 // A non-recursive delete throws if subfolders remain. The message box shows first,

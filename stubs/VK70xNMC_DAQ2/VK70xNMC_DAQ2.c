@@ -1,0 +1,2 @@
+/* placeholder */
+int Server_TCPOpen(int port) { return -1; }
