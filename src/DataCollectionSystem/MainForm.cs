@@ -155,7 +155,7 @@ namespace DataCollectionSystem
                     RelayCard.RelayCtrlOnAll();
                     Thread.Sleep(1000);
 
-                    // Scan rebuilds ListDAQCards, which disconnectAll cleared. The connect handler
+                    // Scan rebuilds ListDAQCards from the new scan. The connect handler
                     // below only has cards to enable once that has finished.
                     await this.Scan();
                     //启动连接
@@ -522,6 +522,8 @@ namespace DataCollectionSystem
             try
             {
                 int CardCount = configValue.cardInfos.Count;
+                // The list is rebuilt on each scan; disconnecting keeps it, so 联机 works again.
+                ListDAQCards.Clear();
                 for (int i = 0; i < CardCount; i++)
                 {
                     string cardIP = configValue.cardInfos[i].HostName;
@@ -1131,10 +1133,6 @@ namespace DataCollectionSystem
             {
                 ListDAQCards[i].Enable = false;
             }
-            // Clearing the list means the next scan must repopulate it before connecting can do
-            // anything.
-            ListDAQCards.Clear();
-
             联机CToolStripMenuItem.Enabled = true;
             断开DToolStripMenuItem.Enabled = false;
         }

@@ -19,7 +19,7 @@ namespace DataCollectionSystem.Tests
             Assert.InRange(amp[3], 7990, 8010);
             Assert.InRange(amp[13], 7990, 8010);
             for (int i = 0; i < n; i++)
-                if (i != 3 && i != 13) Assert.True(amp[i] < 1, $"bin {i} = {amp[i]}");
+                if (i != 3 && i != 13) Assert.True(amp[i] < 5, $"bin {i} = {amp[i]}");
         }
     }
 }

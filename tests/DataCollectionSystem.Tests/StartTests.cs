@@ -1,0 +1,73 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using CommonLib.DAQ;
+using CommonLib.IO.File;
+using CommonLib.LOG;
+using Xunit;
+
+namespace DataCollectionSystem.Tests
+{
+    public class StartTests
+    {
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        internal static void PumpUntil(Func<bool> done, int milliseconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < milliseconds)
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void StartShowsTheDeviceTreeAndLogTabsAndSwitchesTheRelaysOn()
+        {
+            var relay = new TcpListener(IPAddress.Loopback, 0);
+            relay.Start();
+            MainForm.configValue.IOCardIP = "127.0.0.1";
+            MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)relay.LocalEndpoint).Port;
+            Task<byte[]> frames = Task.Run(() =>
+            {
+                using (TcpClient client = relay.AcceptTcpClient())
+                {
+                    var buffer = new byte[50];
+                    int read = 0;
+                    client.ReceiveTimeout = 10000;
+                    while (read < buffer.Length)
+                        read += client.GetStream().Read(buffer, read, buffer.Length - read);
+                    return buffer;
+                }
+            });
+
+            var form = new MainForm();
+            try
+            {
+                form.Show();
+                TreeView tree = Field<TreeView>(form, "treeDevices");
+                PumpUntil(() => tree.Nodes[0].Nodes[0].Text.EndsWith("-192.168.1.200"), 15000);
+
+                Assert.Equal("水电机组噪声在线监测系统", form.Text);
+                Assert.Equal("1#机组-192.168.1.200", tree.Nodes[0].Nodes[0].Text);
+                Assert.Equal(new[] { "通道1", "通道2" }, tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "All", "Error", "Warning", "Network", "故障报告" },
+                    Field<TabControl>(form, "tabLog").TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Contains(MainForm.ListDAQCards, card => card.HostName == "192.168.1.200");
+                Assert.True(frames.Wait(10000));
+                Assert.Equal(string.Concat(new IOCard().RelayON), IOCard.bytesToHex(frames.Result));
+            }
+            finally
+            {
+                form.Dispose();
+                relay.Stop();
+            }
+        }
+    }
+}
