@@ -107,7 +107,8 @@ namespace CommonLib.DAQ
             int errCode = -1;
             try
             {
-                //通知线程立刻终止
+                //通知线程立刻终止 (offline the replay waits on it after the read thread has ended)
+                EventKill.Set();
                 if (ThreadRead != null)
                 {
                     // The kill event is set again on every pass until the thread has ended. This
