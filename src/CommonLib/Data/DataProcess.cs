@@ -4,6 +4,7 @@ using System.Linq;
 using NWaves.FeatureExtractors;
 using NWaves.FeatureExtractors.Multi;
 using NWaves.FeatureExtractors.Options;
+using NWaves.Windows;
 
 namespace DataCollectionSystem.CommonLib.Data
 {
@@ -25,7 +26,7 @@ namespace DataCollectionSystem.CommonLib.Data
 
         private readonly MfccExtractor mfcc = new MfccExtractor(new MfccOptions { SamplingRate = SamplingRate, FeatureCount = 3 });
         private readonly TimeDomainFeaturesExtractor timeFeatures = new TimeDomainFeaturesExtractor(new MultiFeatureOptions { SamplingRate = SamplingRate, FeatureList = "energy, zcr" });
-        private readonly SpectralFeaturesExtractor spectralFeatures = new SpectralFeaturesExtractor(new MultiFeatureOptions { SamplingRate = SamplingRate, FeatureList = "centroid, entropy" });
+        private readonly SpectralFeaturesExtractor spectralFeatures = new SpectralFeaturesExtractor(new MultiFeatureOptions { SamplingRate = SamplingRate, FeatureList = "centroid, entropy", Window = WindowType.Hann });
 
         /// <summary>
         /// 光谱异常检测: a feature is out when its value lies more than three standard deviations from
