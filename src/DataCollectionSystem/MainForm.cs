@@ -189,7 +189,7 @@ namespace DataCollectionSystem
             //搜索设备
             Scan();
             tabControl1.Alignment = TabAlignment.Left;
-            // The draw thread and the scan task update chart and tree controls directly. This
+            // The scan task updates the tree control directly. This
             // switch turns off the cross-thread check that would otherwise throw.
             Control.CheckForIllegalCrossThreadCalls = false;
             ShowZedLine();
@@ -566,9 +566,10 @@ namespace DataCollectionSystem
             {
                 // The 1 ms sleep keeps the loop from spinning a core when both queues are empty.
                 Thread.Sleep(1);
-                DrawLineFun();
-                DrawPowerChart();
-                
+                // The charts draw on the UI thread: libgdiplus under Mono corrupts its state when
+                // two threads draw at once.
+                if (drawLinedataQueue.Count > 0 || PowerQueues.Any(queue => queue.Count > 0))
+                    Invoke(new Action(() => { DrawLineFun(); DrawPowerChart(); }));
             }
         }
        
