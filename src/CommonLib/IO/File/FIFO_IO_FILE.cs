@@ -170,9 +170,10 @@ namespace CommonLib.IO.File
                 {
                     
                     
-                    // Old files are removed before the stream closes. The current file is newly
-                    // created, so its age keeps it.
-                    DoEventCloseFile();
+                    // Old files are removed before a written stream closes; a read stream has no
+                    // SaveFileName. The current file is newly created, so its age keeps it.
+                    if (SaveFileName != null)
+                        DoEventCloseFile();
                     fs.Close();
                     if (fs.CanRead)
                         LOG.LogStorage.Logs.Add(LOG.LogLevel.Trace, $"{carNO}#板卡通道{channel}数据流文件关闭.");
