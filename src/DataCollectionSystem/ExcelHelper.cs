@@ -134,7 +134,9 @@ namespace DataCollectionSystem
             finally
             {
                 // The export folder opens on every call, including each appending call in a batch.
-                System.Diagnostics.Process.Start(Environment.CurrentDirectory + @"\excelExport");
+                // Mono's shell execute never reaches xdg-open, so it is started by name with the
+                // folder's full path.
+                System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
             }
         }
 
@@ -186,7 +188,7 @@ namespace DataCollectionSystem
             }
             finally
             {
-                System.Diagnostics.Process.Start(Environment.CurrentDirectory + @"\excelExport");
+                System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
             }
         }
 
