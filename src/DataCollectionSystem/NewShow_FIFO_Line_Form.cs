@@ -65,6 +65,8 @@ namespace DataCollectionSystem
                 string path = Environment.CurrentDirectory + @"\FIFO_Data\";
                 DirectoryInfo directoryInfoFatherPath = new DirectoryInfo(path);//文件夹路径封装成DireoctryInfo对象
                 DirectoryInfo[] directoryInfosFatherPath = directoryInfoFatherPath.GetDirectories();
+                // Mono lists folders and files in directory order, not by name as on Windows.
+                Array.Sort(directoryInfosFatherPath, (a, b) => string.CompareOrdinal(a.Name, b.Name));
                 foreach (var x in directoryInfosFatherPath)
                 {
                     TreeNode treeFatherRoot = new TreeNode();
@@ -72,6 +74,7 @@ namespace DataCollectionSystem
                     path = Environment.CurrentDirectory + @"\FIFO_Data\" + x.Name + @"\";
                     directoryInfoFatherPath = new DirectoryInfo(path);//文件夹路径封装成DireoctryInfo对象
                     DirectoryInfo[] directoryInfosSonPath = directoryInfoFatherPath.GetDirectories();
+                    Array.Sort(directoryInfosSonPath, (a, b) => string.CompareOrdinal(a.Name, b.Name));
                     foreach (var sonPath in directoryInfosSonPath)
                     {
                         TreeNode treeSonRoot = new TreeNode(); treeSonRoot.Text = sonPath.Name;
@@ -79,6 +82,7 @@ namespace DataCollectionSystem
                         path = Environment.CurrentDirectory + @"\FIFO_Data\" + x.Name + @"\" + sonPath.Name + @"\";
                         directoryInfoFatherPath = new DirectoryInfo(path);//文件夹路径封装成DireoctryInfo对象
                         FileInfo[] fileInfos = directoryInfoFatherPath.GetFiles();
+                        Array.Sort(fileInfos, (a, b) => string.CompareOrdinal(a.Name, b.Name));
                         foreach (var f in fileInfos)
                         {
                             string[] s = f.Name.Split('.');
