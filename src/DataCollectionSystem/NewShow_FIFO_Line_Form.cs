@@ -624,8 +624,8 @@ namespace DataCollectionSystem
             stopReadFile = true;
             // The export runs on its own thread, so the form stays responsive while the file is
             // read. Setting stopReadFile first makes a running ShowLine loop close its reader and
-            // return. ExportDataToExcel sets the flag back to false when it finishes or fails,
-            // which lets the next plot run.
+            // return. ExportDataToExcel sets the flag back to false when it reaches the end of the
+            // range or fails, and the next plot clears it as well.
             Thread th = new Thread(new ThreadStart(ExportDataToExcel));
             th.Start();
         }
@@ -912,6 +912,8 @@ namespace DataCollectionSystem
                 // ClearLine must run before the worker starts. It resets x to 0, and
                 // DrawLineByData relies on that.
                 ClearLine();
+                // A batch export, or an export past the end of its file, leaves the stop flag set.
+                stopReadFile = false;
 
                 // ShowLine reads the file on a separate thread. It reads the picker and tree
                 // controls, and it redraws the chart from that thread.
