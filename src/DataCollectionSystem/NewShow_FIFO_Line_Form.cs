@@ -65,6 +65,8 @@ namespace DataCollectionSystem
                 string path = Environment.CurrentDirectory + @"\FIFO_Data\";
                 DirectoryInfo directoryInfoFatherPath = new DirectoryInfo(path);//文件夹路径封装成DireoctryInfo对象
                 DirectoryInfo[] directoryInfosFatherPath = directoryInfoFatherPath.GetDirectories();
+                // Mono lists folders and files in directory order, not by name as on Windows.
+                Array.Sort(directoryInfosFatherPath, (a, b) => string.CompareOrdinal(a.Name, b.Name));
                 foreach (var x in directoryInfosFatherPath)
                 {
                     TreeNode treeFatherRoot = new TreeNode();
@@ -72,6 +74,7 @@ namespace DataCollectionSystem
                     path = Environment.CurrentDirectory + @"\FIFO_Data\" + x.Name + @"\";
                     directoryInfoFatherPath = new DirectoryInfo(path);//文件夹路径封装成DireoctryInfo对象
                     DirectoryInfo[] directoryInfosSonPath = directoryInfoFatherPath.GetDirectories();
+                    Array.Sort(directoryInfosSonPath, (a, b) => string.CompareOrdinal(a.Name, b.Name));
                     foreach (var sonPath in directoryInfosSonPath)
                     {
                         TreeNode treeSonRoot = new TreeNode(); treeSonRoot.Text = sonPath.Name;
@@ -79,6 +82,7 @@ namespace DataCollectionSystem
                         path = Environment.CurrentDirectory + @"\FIFO_Data\" + x.Name + @"\" + sonPath.Name + @"\";
                         directoryInfoFatherPath = new DirectoryInfo(path);//文件夹路径封装成DireoctryInfo对象
                         FileInfo[] fileInfos = directoryInfoFatherPath.GetFiles();
+                        Array.Sort(fileInfos, (a, b) => string.CompareOrdinal(a.Name, b.Name));
                         foreach (var f in fileInfos)
                         {
                             string[] s = f.Name.Split('.');
@@ -620,8 +624,8 @@ namespace DataCollectionSystem
             stopReadFile = true;
             // The export runs on its own thread, so the form stays responsive while the file is
             // read. Setting stopReadFile first makes a running ShowLine loop close its reader and
-            // return. ExportDataToExcel sets the flag back to false when it finishes or fails,
-            // which lets the next plot run.
+            // return. ExportDataToExcel sets the flag back to false when it reaches the end of the
+            // range or fails, and the next plot clears it as well.
             Thread th = new Thread(new ThreadStart(ExportDataToExcel));
             th.Start();
         }
@@ -908,6 +912,8 @@ namespace DataCollectionSystem
                 // ClearLine must run before the worker starts. It resets x to 0, and
                 // DrawLineByData relies on that.
                 ClearLine();
+                // A batch export, or an export past the end of its file, leaves the stop flag set.
+                stopReadFile = false;
 
                 // ShowLine reads the file on a separate thread. It reads the picker and tree
                 // controls, and it redraws the chart from that thread.
