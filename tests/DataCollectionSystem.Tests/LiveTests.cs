@@ -1,0 +1,67 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CommonLib.DAQ;
+using Xunit;
+
+namespace DataCollectionSystem.Tests
+{
+    public class LiveTests
+    {
+        private static void Menu(MainForm form, string handler)
+        {
+            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, System.EventArgs.Empty });
+        }
+
+        private static long Recorded()
+        {
+            return Directory.Exists("FIFO_Data") ? Directory.GetFiles("FIFO_Data", "*.cap", SearchOption.AllDirectories).Sum(f => new FileInfo(f).Length) : 0;
+        }
+
+        [Fact]
+        public void SelectedChannelConnectDisconnectAndRecordAgain()
+        {
+            if (Directory.Exists("FIFO_Data")) Directory.Delete("FIFO_Data", true);
+            var relay = new TcpListener(IPAddress.Loopback, 0);
+            relay.Start();
+            MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)relay.LocalEndpoint).Port;
+            var form = new MainForm();
+            try
+            {
+                form.Show();
+                TreeView tree = StartTests.Field<TreeView>(form, "treeDevices");
+                StartTests.PumpUntil(() => MainForm.ListDAQCards.Count > 0, 15000);
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[1];
+                Assert.Equal(MainForm.ListDAQCards[0].CardNO, MainForm.SelectCardID);
+                Assert.Equal(1, MainForm.SelectCardChannel);
+
+                Menu(form, "联机CToolStripMenuItem_Click");
+                StartTests.PumpUntil(() => Recorded() > 3 * 256000, 20000);
+                Assert.True(MainForm.ListDAQCards[0].Enable);
+
+                Menu(form, "断开DToolStripMenuItem_Click");
+                Assert.False(MainForm.ListDAQCards[0].Enable);
+                long stopped = Recorded();
+                StartTests.PumpUntil(() => false, 500);
+                Assert.Equal(stopped, Recorded());
+
+                Menu(form, "重新记录测试数据ToolStripMenuItem1_Click");
+                StartTests.PumpUntil(() => Recorded() > stopped + 3 * 256000, 20000);
+                Assert.True(MainForm.ListDAQCards[0].Enable);
+                Assert.Equal(4, Directory.GetFiles("FIFO_Data", "*.cap", SearchOption.AllDirectories).Length);
+            }
+            finally
+            {
+                Menu(form, "断开DToolStripMenuItem_Click");
+                Thread draw = StartTests.Field<Thread>(form, "threadDraw");
+                StartTests.PumpUntil(() => draw == null || !draw.IsAlive, 5000);
+                form.Dispose();
+                relay.Stop();
+            }
+        }
+    }
+}
