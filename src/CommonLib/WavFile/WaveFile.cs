@@ -217,7 +217,7 @@ namespace CommonLib.WavFile
             // is only logged and returns false.
             bool ret = false;
             FileStream fileReader = null;
-            string path = (filepath);
+            string path = Path.GetFullPath(filepath);
             if (!File.Exists(path))
             {
                 throw new Exception(ERRFILENOTEXITS);
