@@ -127,10 +127,8 @@ namespace DataCollectionSystem
             // Swap the two CRC bytes so the low byte comes first, as Modbus sends it. For example,
             // 0x1234 becomes 0x3412.
             CRC = ((CRC & 0xff) << 8) | (CRC >> 8);
-            // "X2" sets only a minimum width, so a swapped value below 0x1000 yields three digits
-            // or fewer. The check below pads only odd lengths, so a result such as "12" is
-            // returned unpadded.
-            string crcresult = CRC.ToString("X2");
+            // "X4" always gives the two CRC bytes as four digits, so 0x0073 becomes "0073".
+            string crcresult = CRC.ToString("X4");
             if (crcresult.Length % 2 != 0)
             {
                 crcresult = "0" + crcresult;
@@ -249,9 +247,8 @@ namespace DataCollectionSystem
             try
             {
                 // The frame is converted twice, once for the data and once for the length. It is
-                // sent asynchronously with no completion callback, so send errors after queuing
-                // are not seen.
-                socket.BeginSend(hexStringToByteArray(HEXstring), 0, hexStringToByteArray(HEXstring).Length, SocketFlags.None, null, null);
+                // sent before returning, so a Disconnect right after it cannot drop it.
+                socket.Send(hexStringToByteArray(HEXstring), 0, hexStringToByteArray(HEXstring).Length, SocketFlags.None);
             }
             catch (Exception ex)
             {

@@ -1,0 +1,123 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DataCollectionSystem.Tests
+{
+    public class RelayBoardTests
+    {
+        /// <summary>
+        /// Accepts one connection and returns every byte it sends until it is closed.
+        /// </summary>
+        private static Task<byte[]> ReceiveUntilClosed(TcpListener board)
+        {
+            return Task.Run(() =>
+            {
+                using (TcpClient client = board.AcceptTcpClient())
+                using (var all = new MemoryStream())
+                {
+                    client.ReceiveTimeout = 20000;
+                    client.GetStream().CopyTo(all);
+                    return all.ToArray();
+                }
+            });
+        }
+
+        [Fact]
+        public void ConnectSendsTheRelayFramesAndARefusedConnectReportsTheReason()
+        {
+            var board = new TcpListener(IPAddress.Loopback, 0);
+            board.Start();
+            int port = ((IPEndPoint)board.LocalEndpoint).Port;
+            Task<byte[]> received = ReceiveUntilClosed(board);
+            var card = new IOCard();
+            IntEvetArgs connected = null;
+            card.EventConnect += (s, e) => connected = (IntEvetArgs)e;
+
+            card.Connect("127.0.0.1", (ushort)port);
+            card.RelayCtrlOn(2);
+            card.RelayCtrlOff(4);
+            card.Disconnect();
+
+            Assert.Equal(1, connected.Value);
+            Assert.Equal("OK", connected.Message);
+            Assert.True(received.Wait(10000));
+            Assert.Equal(card.RelayON[2] + card.RelayOff[4], IOCard.bytesToHex(received.Result));
+
+            board.Stop();
+            card.Connect("127.0.0.1", (ushort)port);
+            Assert.Equal(0, connected.Value);
+            Assert.False(string.IsNullOrEmpty(connected.Message));
+        }
+
+        [Fact]
+        public void CrcIsTheModbusCrcLowByteFirstInFourDigits()
+        {
+            Assert.Equal("010300000001840A", IOCard.CRCForModbus("01 03 00 00 00 01"));
+            // The CRC of 00 04 is 0x7300, sent as 00 73.
+            Assert.Equal("00040073", IOCard.CRCForModbus("0x00 0x04"));
+            Assert.Equal(new byte[] { 0xAB, 0x0C, 0x00 }, IOCard.hexStringToByteArray("ab 0c 0"));
+        }
+
+        [Fact]
+        public void ClosingTheWindowAsksAndOnlyYesSwitchesTheRelaysOffAndDisconnects()
+        {
+            var board = new TcpListener(IPAddress.Loopback, 0);
+            board.Start();
+            MainForm.configValue.IOCardIP = "127.0.0.1";
+            MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)board.LocalEndpoint).Port;
+            Task<byte[]> received = ReceiveUntilClosed(board);
+
+            var form = new MainForm();
+            string asked = null;
+            DialogResult reply = DialogResult.No;
+            // Answers the exit question (a modal message box) the way the user does.
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                    if (open != form && open.Modal)
+                    {
+                        // Mono's message box keeps its text in msgbox_text.
+                        asked = open.Text + "|" + open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open);
+                        open.DialogResult = reply;
+                    }
+            };
+            try
+            {
+                form.Show();
+                var connect = (ToolStripMenuItem)typeof(MainForm).GetField("联机CToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var watch = Stopwatch.StartNew();
+                while (!connect.Enabled && watch.ElapsedMilliseconds < 15000)
+                    Application.DoEvents();
+                Assert.NotEmpty(MainForm.ListDAQCards);
+
+                answer.Start();
+                form.Close();
+                Assert.Equal("提示|您确定要退出程序吗？", asked);
+                Assert.True(form.Visible);
+                Assert.NotEmpty(MainForm.ListDAQCards);
+
+                reply = DialogResult.Yes;
+                form.Close();
+                Assert.True(received.Wait(10000));
+                IOCard relay = form.RelayCard;
+                Assert.Equal(string.Concat(relay.RelayON) + string.Concat(relay.RelayOff), IOCard.bytesToHex(received.Result));
+                Assert.Empty(MainForm.ListDAQCards);
+            }
+            finally
+            {
+                answer.Dispose();
+                form.Dispose();
+                board.Stop();
+            }
+        }
+    }
+}
