@@ -76,7 +76,7 @@ namespace CommonLib.IO
             bool ret = false;
             try
             {
-                if (!Directory.Exists(srcPath)) return ret;
+                if (!Directory.Exists(Path.GetFullPath(srcPath))) return ret;
 
                 if (!System.IO.Directory.Exists(DestPath))
                 {
@@ -103,7 +103,7 @@ namespace CommonLib.IO
                     // 获取子文件夹路径
                     string subPath = subDir.FullName;
                     string destSubPath = Path.Combine(DestPath, subDir.Name);
-                    DirectoryCopy(subPath, destSubPath, bOverWrite);
+                    if (!DirectoryCopy(subPath, destSubPath, bOverWrite)) return ret;
                 }
                 ret = true;
             }
@@ -218,16 +218,15 @@ namespace CommonLib.IO
         {
             try
             {
-                // Only files directly inside Dir are deleted.
                 List<FileInfo> fileInfos = GetAllFilesInDirectory(Dir);
                 foreach (FileInfo file in fileInfos)
                 {
                     System.IO.File.Delete(file.FullName);
                 }
 
-                // A non-recursive delete throws if subfolders remain. The message box shows first,
-                // then the exception is rethrown.
-                System.IO.Directory.Delete(Dir);
+                // Subfolders go with Dir. On failure the message box shows first, then the
+                // exception is rethrown.
+                System.IO.Directory.Delete(Dir, true);
             }
             catch (Exception ex)
             {
@@ -268,7 +267,7 @@ namespace CommonLib.IO
         {
             try
             {
-                DirectoryInfo directoryInfo = new DirectoryInfo(dir);
+                DirectoryInfo directoryInfo = new DirectoryInfo(Path.GetFullPath(dir));
                 if (!directoryInfo.Exists)
                 {
                     string sSubPath = Directory.GetCurrentDirectory();
