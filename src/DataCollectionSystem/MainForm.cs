@@ -1167,6 +1167,8 @@ namespace DataCollectionSystem
             RelayCard.Disconnect();
             Thread.Sleep(100);
             断开DToolStripMenuItem_Click(this, new EventArgs());
+            // Mono's tray icon throws from its finalizer once its balloon has timed out.
+            notifyIcon.Visible = false;
         }
 
         private void 重新记录测试数据ToolStripMenuItem_Click(object sender, EventArgs e)

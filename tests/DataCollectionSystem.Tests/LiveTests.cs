@@ -34,7 +34,7 @@ namespace DataCollectionSystem.Tests
             {
                 form.Show();
                 TreeView tree = StartTests.Field<TreeView>(form, "treeDevices");
-                StartTests.PumpUntil(() => MainForm.ListDAQCards.Count > 0, 15000);
+                StartTests.PumpUntil(() => tree.Nodes[0].Nodes[0].Text.EndsWith("-192.168.1.200"), 15000);
                 tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[1];
                 Assert.Equal(MainForm.ListDAQCards[0].CardNO, MainForm.SelectCardID);
                 Assert.Equal(1, MainForm.SelectCardChannel);

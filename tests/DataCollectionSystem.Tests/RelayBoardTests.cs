@@ -98,19 +98,20 @@ namespace DataCollectionSystem.Tests
                 while (!connect.Enabled && watch.ElapsedMilliseconds < 15000)
                     Application.DoEvents();
                 Assert.NotEmpty(MainForm.ListDAQCards);
+                typeof(MainForm).GetMethod("联机CToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
 
                 answer.Start();
                 form.Close();
                 Assert.Equal("提示|您确定要退出程序吗？", asked);
                 Assert.True(form.Visible);
-                Assert.NotEmpty(MainForm.ListDAQCards);
+                Assert.True(MainForm.ListDAQCards[0].Enable);
 
                 reply = DialogResult.Yes;
                 form.Close();
                 Assert.True(received.Wait(10000));
                 IOCard relay = form.RelayCard;
                 Assert.Equal(string.Concat(relay.RelayON) + string.Concat(relay.RelayOff), IOCard.bytesToHex(received.Result));
-                Assert.Empty(MainForm.ListDAQCards);
+                Assert.False(MainForm.ListDAQCards[0].Enable);
             }
             finally
             {
