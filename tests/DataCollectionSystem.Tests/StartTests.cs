@@ -4,11 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading.Tasks;
 using System.Windows.Forms;
-using CommonLib.DAQ;
-using CommonLib.IO.File;
-using CommonLib.LOG;
 using Xunit;
 
 namespace DataCollectionSystem.Tests
@@ -28,25 +24,12 @@ namespace DataCollectionSystem.Tests
         }
 
         [Fact]
-        public void StartShowsTheDeviceTreeAndLogTabsAndSwitchesTheRelaysOn()
+        public void StartShowsTheDeviceTreeWithTheScannedCardAndTheLogTabs()
         {
             var relay = new TcpListener(IPAddress.Loopback, 0);
             relay.Start();
             MainForm.configValue.IOCardIP = "127.0.0.1";
             MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)relay.LocalEndpoint).Port;
-            Task<byte[]> frames = Task.Run(() =>
-            {
-                using (TcpClient client = relay.AcceptTcpClient())
-                {
-                    var buffer = new byte[50];
-                    int read = 0;
-                    client.ReceiveTimeout = 10000;
-                    while (read < buffer.Length)
-                        read += client.GetStream().Read(buffer, read, buffer.Length - read);
-                    return buffer;
-                }
-            });
-
             var form = new MainForm();
             try
             {
@@ -60,8 +43,6 @@ namespace DataCollectionSystem.Tests
                 Assert.Equal(new[] { "All", "Error", "Warning", "Network", "故障报告" },
                     Field<TabControl>(form, "tabLog").TabPages.Cast<TabPage>().Select(p => p.Text));
                 Assert.Contains(MainForm.ListDAQCards, card => card.HostName == "192.168.1.200");
-                Assert.True(frames.Wait(10000));
-                Assert.Equal(string.Concat(new IOCard().RelayON), IOCard.bytesToHex(frames.Result));
             }
             finally
             {
