@@ -134,9 +134,12 @@ namespace DataCollectionSystem
             finally
             {
                 // The export folder opens on every call, including each appending call in a batch.
-                // Mono's shell execute never reaches xdg-open, so it is started by name with the
-                // folder's full path.
-                System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
+                // Mono's shell execute never reaches xdg-open, so on Unix it is started by name
+                // with the folder's full path.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
+                else
+                    System.Diagnostics.Process.Start(Environment.CurrentDirectory + @"\excelExport");
             }
         }
 
@@ -188,7 +191,10 @@ namespace DataCollectionSystem
             }
             finally
             {
-                System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
+                else
+                    System.Diagnostics.Process.Start(Environment.CurrentDirectory + @"\excelExport");
             }
         }
 

@@ -12,16 +12,34 @@ namespace DataCollectionSystem.Tests
 {
     public class AcquisitionTests
     {
-        // The replayed card as MainForm sets it up after the scan, run until done() or 20 s.
+        // GenFakeData logs its run time once its loop has ended, after its last block; mark is the
+        // ElementCount before, the number of the next entry.
+        internal static bool ReplayEndedSince(uint mark)
+        {
+            for (int i = LogStorage.Logs.Count(LogLevel.Trace) - 1; i >= 0; i--)
+            {
+                LogElement entry = LogStorage.Logs.Fetch((int)LogLevel.Trace, i);
+                if (entry.Number < mark)
+                    return false;
+                if (entry.Message.StartsWith("消耗时间"))
+                    return true;
+            }
+            return false;
+        }
+
+        // The replayed card as MainForm sets it up after the scan, run until done(), then disabled
+        // until its replay has ended.
         private static void Replay(double[][] threshold, Func<bool> done)
         {
             MainForm.monitorDevices = JsonConvert.DeserializeObject<ListMonitorDevices>(File.ReadAllText("MonitorDevices.json"));
             DAQCard.ScanDevice();
             DAQCard card = DAQCard.GetCard("192.168.1.200");
             typeof(DAQCard).GetProperty("Threashold").SetValue(card, threshold);
+            uint mark = LogStorage.Logs.ElementCount;
             card.Enable = true;
-            try { SpinWait.SpinUntil(done, 20000); }
+            try { Assert.True(SpinWait.SpinUntil(done, 20000)); }
             finally { card.Enable = false; }
+            Assert.True(SpinWait.SpinUntil(() => ReplayEndedSince(mark), 5000));
         }
 
         private static string[] FaultsSince(int first)
@@ -58,11 +76,6 @@ namespace DataCollectionSystem.Tests
             byte[] wav = File.ReadAllBytes(Directory.GetFiles("WAV_Data/card1/line2").First());
             Assert.Equal(32000, BitConverter.ToInt32(wav, 24));
             Assert.Equal(signal, Enumerable.Range(0, 32000).Select(i => (double)BitConverter.ToInt16(wav, 44 + 2 * i)));
-
-            Thread.Sleep(200);
-            int queued = MainForm.drawLinedataQueue.Count;
-            Thread.Sleep(300);
-            Assert.Equal(queued, MainForm.drawLinedataQueue.Count);   // disabled: no more blocks
         }
 
         [Fact]

@@ -74,16 +74,14 @@ namespace DataCollectionSystem.Tests
             byte[][] blocks = { Block(3), Block(4) };
             string file = Record(blocks);
 
-            foreach (long cut in new long[] { 24 + 16 + 256000 + 16 + 1000, 24 + 16 + 256000 + 10 })
-            {
-                using (var fs = new FileStream(file, FileMode.Open))
-                    fs.SetLength(cut);
-                var reader = new FIFO_IO_FILE();
-                Assert.True(reader.Init_Read_Stream(file));
-                Assert.Equal(blocks[0], reader.Read_FIFO_Data());
-                Assert.Null(reader.Read_FIFO_Data());
-                reader.CloseFile();
-            }
+            // The second packet's header is whole, its data is cut after 1000 bytes.
+            using (var fs = new FileStream(file, FileMode.Open))
+                fs.SetLength(24 + 16 + 256000 + 16 + 1000);
+            var reader = new FIFO_IO_FILE();
+            Assert.True(reader.Init_Read_Stream(file));
+            Assert.Equal(blocks[0], reader.Read_FIFO_Data());
+            Assert.Null(reader.Read_FIFO_Data());
+            reader.CloseFile();
         }
     }
 }

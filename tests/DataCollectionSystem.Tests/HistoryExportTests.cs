@@ -71,7 +71,7 @@ namespace DataCollectionSystem.Tests
         }
 
         /// <summary>
-        /// The rows of the single CSV under excelExport once it holds the expected count.
+        /// The rows of the single CSV under excelExport once the export has closed it.
         /// </summary>
         static string[] ExportedRows(int samples)
         {
@@ -81,11 +81,18 @@ namespace DataCollectionSystem.Tests
                 string[] files = Directory.Exists(ExportDir) ? Directory.GetFiles(ExportDir, "*.csv") : new string[0];
                 if (files.Length != 1)
                     return false;
-                using (var fs = new FileStream(files[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                    rows = new StreamReader(fs).ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                try
+                {
+                    // Shared with no one, the file opens only once the writer has closed it.
+                    using (var fs = new FileStream(files[0], FileMode.Open, FileAccess.Read, FileShare.None))
+                        rows = new StreamReader(fs).ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                }
+                catch (IOException)
+                {
+                    return false;
+                }
                 return rows.Length == samples + 1;
             }), $"{rows.Length} rows exported");
-            Thread.Sleep(300); // the worker still opens the folder
             return rows;
         }
 

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CommonLib.DAQ;
+using CommonLib.LOG;
 using Xunit;
 
 namespace DataCollectionSystem.Tests
@@ -34,23 +35,25 @@ namespace DataCollectionSystem.Tests
             {
                 form.Show();
                 TreeView tree = StartTests.Field<TreeView>(form, "treeDevices");
-                StartTests.PumpUntil(() => tree.Nodes[0].Nodes[0].Text.EndsWith("-192.168.1.200"), 15000);
+                Assert.True(StartTests.PumpUntil(() => tree.Nodes[0].Nodes[0].Text.EndsWith("-192.168.1.200"), 15000));
                 tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[1];
                 Assert.Equal(MainForm.ListDAQCards[0].CardNO, MainForm.SelectCardID);
                 Assert.Equal(1, MainForm.SelectCardChannel);
 
                 Menu(form, "联机CToolStripMenuItem_Click");
-                StartTests.PumpUntil(() => Recorded() > 3 * 256000, 20000);
+                Assert.True(StartTests.PumpUntil(() => Recorded() > 3 * 256000, 20000));
                 Assert.True(MainForm.ListDAQCards[0].Enable);
 
+                uint mark = LogStorage.Logs.ElementCount;
                 Menu(form, "断开DToolStripMenuItem_Click");
                 Assert.False(MainForm.ListDAQCards[0].Enable);
+                Assert.True(StartTests.PumpUntil(() => AcquisitionTests.ReplayEndedSince(mark), 5000));
                 long stopped = Recorded();
                 StartTests.PumpUntil(() => false, 500);
                 Assert.Equal(stopped, Recorded());
 
                 Menu(form, "重新记录测试数据ToolStripMenuItem1_Click");
-                StartTests.PumpUntil(() => Recorded() > stopped + 3 * 256000, 20000);
+                Assert.True(StartTests.PumpUntil(() => Recorded() > stopped + 3 * 256000, 20000));
                 Assert.True(MainForm.ListDAQCards[0].Enable);
                 Assert.Equal(4, Directory.GetFiles("FIFO_Data", "*.cap", SearchOption.AllDirectories).Length);
             }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -22,11 +23,11 @@ namespace DataCollectionSystem.Tests
             http.PostAsync("http://127.0.0.1:8086/query?q=" + Uri.EscapeDataString(q), null).Result.EnsureSuccessStatusCode();
         }
 
-        // The first row of a SELECT: [time, value, ...].
+        // The first row of a SELECT: [time, value, ...], or null while there is none.
         private static JToken Select(string db, string q)
         {
             string json = http.GetStringAsync("http://127.0.0.1:8086/query?db=" + db + "&q=" + Uri.EscapeDataString(q)).Result;
-            return JObject.Parse(json)["results"][0]["series"][0]["values"][0];
+            return JObject.Parse(json)["results"][0]["series"]?[0]["values"][0];
         }
 
         private static string LastNetworkLog()
@@ -59,17 +60,19 @@ namespace DataCollectionSystem.Tests
                 string fifo = card.ListFIFOFile[0].SaveFileName;
                 string wavDir = Path.GetDirectoryName(card.ListWavFile[0].SaveFileName);
                 int wavs = Directory.GetFiles(wavDir, "*.wav").Length;
-                Thread.Sleep(7000);
+                string featureQuery = "SELECT mean(RMS), max(PV) FROM features WHERE device='127.0.0.1' AND channel='0'";
+                string waveformQuery = "SELECT mean(amp) FROM waveform WHERE device='127.0.0.1' AND channel='1'";
+                string spectrumQuery = "SELECT last(f1000), last(f2000) FROM spectrogram WHERE device='127.0.0.1' AND channel='{0}'";
+                Assert.True(SpinWait.SpinUntil(() => new FileInfo(fifo).Length > 3 * 256000
+                    && Directory.GetFiles(wavDir, "*.wav").Length >= wavs + 2
+                    && new[] { featureQuery, waveformQuery, string.Format(spectrumQuery, 0), string.Format(spectrumQuery, 1) }.All(q => Select(server.DBName, q) != null), 30000));
 
-                Assert.True(new FileInfo(fifo).Length > 3 * 256000);
-                Assert.True(Directory.GetFiles(wavDir, "*.wav").Length >= wavs + 2);
-
-                var features = Select(server.DBName, "SELECT mean(RMS), max(PV) FROM features WHERE device='127.0.0.1' AND channel='0'");
+                var features = Select(server.DBName, featureQuery);
                 Assert.InRange((double)features[1], 0.034, 0.037);
                 Assert.InRange((double)features[2], 0.049, 0.051);
-                Assert.InRange((double)Select(server.DBName, "SELECT mean(amp) FROM waveform WHERE device='127.0.0.1' AND channel='1'")[1], 0.034, 0.037);
-                var ch0 = Select(server.DBName, "SELECT last(f1000), last(f2000) FROM spectrogram WHERE device='127.0.0.1' AND channel='0'");
-                var ch1 = Select(server.DBName, "SELECT last(f1000), last(f2000) FROM spectrogram WHERE device='127.0.0.1' AND channel='1'");
+                Assert.InRange((double)Select(server.DBName, waveformQuery)[1], 0.034, 0.037);
+                var ch0 = Select(server.DBName, string.Format(spectrumQuery, 0));
+                var ch1 = Select(server.DBName, string.Format(spectrumQuery, 1));
                 Assert.True((double)ch0[1] > 100 * (double)ch0[2]);
                 Assert.True((double)ch1[2] > 100 * (double)ch1[1]);
             }

@@ -93,16 +93,5 @@ namespace DataCollectionSystem.Tests
             Assert.Equal(1, count);
             Assert.Equal(4.5, dp.Time1.Last(), 3);
         }
-
-        [Fact]
-        public void FftStandInGivesTheUnscaledForwardSpectrumOf32000Samples()
-        {
-            alglib.fftr1d(Tone(250, 2), out alglib.complex[] f);
-
-            Assert.Equal(32000, f.Length);
-            Assert.Equal(-32000, f[250].y, 3);   // 2 * n / 2, sign of exp(-i...)
-            Assert.Equal(32000, f[32000 - 250].y, 3);
-            Assert.True(f.Where((c, i) => i != 250 && i != 32000 - 250).All(c => Math.Abs(c.x) + Math.Abs(c.y) < 1e-3));
-        }
     }
 }

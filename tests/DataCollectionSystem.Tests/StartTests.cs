@@ -16,11 +16,12 @@ namespace DataCollectionSystem.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        internal static void PumpUntil(Func<bool> done, int milliseconds)
+        internal static bool PumpUntil(Func<bool> done, int milliseconds)
         {
             var watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < milliseconds)
                 Application.DoEvents();
+            return done();
         }
 
         [Fact]
@@ -35,7 +36,7 @@ namespace DataCollectionSystem.Tests
             {
                 form.Show();
                 TreeView tree = Field<TreeView>(form, "treeDevices");
-                PumpUntil(() => tree.Nodes[0].Nodes[0].Text.EndsWith("-192.168.1.200"), 15000);
+                Assert.True(PumpUntil(() => tree.Nodes[0].Nodes[0].Text.EndsWith("-192.168.1.200"), 15000));
 
                 Assert.Equal("水电机组噪声在线监测系统", form.Text);
                 Assert.Equal("1#机组-192.168.1.200", tree.Nodes[0].Nodes[0].Text);
