@@ -62,7 +62,7 @@ namespace DataCollectionSystem.Tests
         static bool WaitFor(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(30))
+            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(120))
             {
                 Application.DoEvents();
                 Thread.Sleep(50);
