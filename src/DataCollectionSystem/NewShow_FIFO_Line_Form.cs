@@ -164,6 +164,13 @@ namespace DataCollectionSystem
         }
         private void DrawLineByData(double _vol, double _curr, double _pwr)
         {
+            // A reading thread hands its point to the UI thread: under Mono a chart changed from
+            // another thread breaks the window's paint state and ends the reading thread.
+            if (InvokeRequired)
+            {
+                Invoke(new Action(() => DrawLineByData(_vol, _curr, _pwr)));
+                return;
+            }
             //获取第一个曲线
             if (this.zedGraphControl1.GraphPane.CurveList.Count <= 0)
                 return;
@@ -916,7 +923,7 @@ namespace DataCollectionSystem
                 stopReadFile = false;
 
                 // ShowLine reads the file on a separate thread. It reads the picker and tree
-                // controls, and it redraws the chart from that thread.
+                // controls, and DrawLineByData draws its points on the UI thread.
                 Thread th = new Thread(new ThreadStart(ShowLine));
                 th.Start();
             }
