@@ -134,13 +134,20 @@ namespace DataCollectionSystem
             finally
             {
                 // The export folder opens on every call, including each appending call in a batch.
-                // Mono's shell execute never reaches xdg-open, so on Unix it is started by name
-                // with the folder's full path.
-                if (Environment.OSVersion.Platform == PlatformID.Unix)
-                    System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
-                else
-                    System.Diagnostics.Process.Start(Environment.CurrentDirectory + @"\excelExport");
+                OpenExportFolder();
             }
+        }
+
+        /// <summary>
+        /// Opens excelExport through the shell. Mono's shell execute never reaches xdg-open, so on
+        /// Unix that is started by name with the folder's full path.
+        /// </summary>
+        private static void OpenExportFolder()
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
+            else
+                System.Diagnostics.Process.Start(Environment.CurrentDirectory + @"\excelExport");
         }
 
         /// <summary>
@@ -191,10 +198,7 @@ namespace DataCollectionSystem
             }
             finally
             {
-                if (Environment.OSVersion.Platform == PlatformID.Unix)
-                    System.Diagnostics.Process.Start("xdg-open", Path.GetFullPath(Environment.CurrentDirectory + @"\excelExport"));
-                else
-                    System.Diagnostics.Process.Start(Environment.CurrentDirectory + @"\excelExport");
+                OpenExportFolder();
             }
         }
 
