@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -59,24 +58,13 @@ namespace DataCollectionSystem.Tests
 
         static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
-        static bool WaitFor(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(120))
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return done();
-        }
-
         /// <summary>
         /// The rows of the single CSV under excelExport once the export has closed it.
         /// </summary>
         static string[] ExportedRows(int samples)
         {
             string[] rows = new string[0];
-            Assert.True(WaitFor(() =>
+            Assert.True(StartTests.PumpUntil(() =>
             {
                 string[] files = Directory.Exists(ExportDir) ? Directory.GetFiles(ExportDir, "*.csv") : new string[0];
                 if (files.Length != 1)
@@ -92,7 +80,7 @@ namespace DataCollectionSystem.Tests
                     return false;
                 }
                 return rows.Length == samples + 1;
-            }), $"{rows.Length} rows exported");
+            }, 120000), $"{rows.Length} rows exported");
             return rows;
         }
 
@@ -159,7 +147,7 @@ namespace DataCollectionSystem.Tests
                 // 查看波形 plots every 100th sample of the file.
                 Find<Button>(form, "button1").PerformClick();
                 IPointList points = Find<ZedGraphControl>(form, "zedGraphControl1").GraphPane.CurveList[0].Points;
-                Assert.True(WaitFor(() => points.Count == 640), $"{points.Count} points drawn");
+                Assert.True(StartTests.PumpUntil(() => points.Count == 640, 120000), $"{points.Count} points drawn");
                 Thread.Sleep(300);
                 Assert.Equal(640, points.Count);
                 for (int k = 0; k < 640; k++)

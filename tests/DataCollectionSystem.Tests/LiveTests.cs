@@ -1,8 +1,6 @@
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CommonLib.DAQ;
@@ -13,11 +11,6 @@ namespace DataCollectionSystem.Tests
 {
     public class LiveTests
     {
-        private static void Menu(MainForm form, string handler)
-        {
-            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, System.EventArgs.Empty });
-        }
-
         private static long Recorded()
         {
             return Directory.Exists("FIFO_Data") ? Directory.GetFiles("FIFO_Data", "*.cap", SearchOption.AllDirectories).Sum(f => new FileInfo(f).Length) : 0;
@@ -27,9 +20,7 @@ namespace DataCollectionSystem.Tests
         public void SelectedChannelConnectDisconnectAndRecordAgain()
         {
             if (Directory.Exists("FIFO_Data")) Directory.Delete("FIFO_Data", true);
-            var relay = new TcpListener(IPAddress.Loopback, 0);
-            relay.Start();
-            MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)relay.LocalEndpoint).Port;
+            TcpListener relay = StartTests.RelayBoard();
             var form = new MainForm();
             try
             {
@@ -40,26 +31,26 @@ namespace DataCollectionSystem.Tests
                 Assert.Equal(MainForm.ListDAQCards[0].CardNO, MainForm.SelectCardID);
                 Assert.Equal(1, MainForm.SelectCardChannel);
 
-                Menu(form, "联机CToolStripMenuItem_Click");
+                StartTests.Menu(form, "联机CToolStripMenuItem_Click");
                 Assert.True(StartTests.PumpUntil(() => Recorded() > 3 * 256000, 20000));
                 Assert.True(MainForm.ListDAQCards[0].Enable);
 
                 uint mark = LogStorage.Logs.ElementCount;
-                Menu(form, "断开DToolStripMenuItem_Click");
+                StartTests.Menu(form, "断开DToolStripMenuItem_Click");
                 Assert.False(MainForm.ListDAQCards[0].Enable);
                 Assert.True(StartTests.PumpUntil(() => AcquisitionTests.ReplayEndedSince(mark), 5000));
                 long stopped = Recorded();
                 StartTests.PumpUntil(() => false, 500);
                 Assert.Equal(stopped, Recorded());
 
-                Menu(form, "重新记录测试数据ToolStripMenuItem1_Click");
+                StartTests.Menu(form, "重新记录测试数据ToolStripMenuItem1_Click");
                 Assert.True(StartTests.PumpUntil(() => Recorded() > stopped + 3 * 256000, 20000));
                 Assert.True(MainForm.ListDAQCards[0].Enable);
                 Assert.Equal(4, Directory.GetFiles("FIFO_Data", "*.cap", SearchOption.AllDirectories).Length);
             }
             finally
             {
-                Menu(form, "断开DToolStripMenuItem_Click");
+                StartTests.Menu(form, "断开DToolStripMenuItem_Click");
                 Thread draw = StartTests.Field<Thread>(form, "threadDraw");
                 StartTests.PumpUntil(() => draw == null || !draw.IsAlive, 5000);
                 form.Dispose();

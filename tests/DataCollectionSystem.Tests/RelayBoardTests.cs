@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -69,10 +68,7 @@ namespace DataCollectionSystem.Tests
         [Fact]
         public void ClosingTheWindowAsksAndOnlyYesSwitchesTheRelaysOffAndDisconnects()
         {
-            var board = new TcpListener(IPAddress.Loopback, 0);
-            board.Start();
-            MainForm.configValue.IOCardIP = "127.0.0.1";
-            MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)board.LocalEndpoint).Port;
+            TcpListener board = StartTests.RelayBoard();
             Task<byte[]> received = ReceiveUntilClosed(board);
 
             var form = new MainForm();
@@ -93,12 +89,10 @@ namespace DataCollectionSystem.Tests
             try
             {
                 form.Show();
-                var connect = (ToolStripMenuItem)typeof(MainForm).GetField("联机CToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                var watch = Stopwatch.StartNew();
-                while (!connect.Enabled && watch.ElapsedMilliseconds < 15000)
-                    Application.DoEvents();
+                var connect = StartTests.Field<ToolStripMenuItem>(form, "联机CToolStripMenuItem");
+                StartTests.PumpUntil(() => connect.Enabled, 15000);
                 Assert.NotEmpty(MainForm.ListDAQCards);
-                typeof(MainForm).GetMethod("联机CToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                StartTests.Menu(form, "联机CToolStripMenuItem_Click");
 
                 answer.Start();
                 form.Close();

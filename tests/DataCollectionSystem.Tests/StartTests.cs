@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,17 +21,33 @@ namespace DataCollectionSystem.Tests
         {
             var watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < milliseconds)
+            {
                 Application.DoEvents();
+                Thread.Sleep(10);
+            }
             return done();
+        }
+
+        // Runs a menu item's click handler as the menu does.
+        internal static void Menu(MainForm form, string handler)
+        {
+            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        // A listener on a free local port, where the settings point the relay board.
+        internal static TcpListener RelayBoard()
+        {
+            var board = new TcpListener(IPAddress.Loopback, 0);
+            board.Start();
+            MainForm.configValue.IOCardIP = "127.0.0.1";
+            MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)board.LocalEndpoint).Port;
+            return board;
         }
 
         [Fact]
         public void StartShowsTheDeviceTreeWithTheScannedCardAndTheLogTabs()
         {
-            var relay = new TcpListener(IPAddress.Loopback, 0);
-            relay.Start();
-            MainForm.configValue.IOCardIP = "127.0.0.1";
-            MainForm.configValue.IOCardPort = (ushort)((IPEndPoint)relay.LocalEndpoint).Port;
+            TcpListener relay = RelayBoard();
             var form = new MainForm();
             try
             {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using CommonLib.LOG;
 using Xunit;
 
@@ -35,18 +34,16 @@ namespace DataCollectionSystem.Tests
             string source = Path.Combine(music, "100Hz.wav"), copy = Path.Combine(music, "100Hz2.wav");
             File.Delete(copy);
             WriteTone(source, 10000);
-            MethodInfo testAction = typeof(MainForm).GetMethod("testActionToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance);
-
             using (var form = new MainForm())
             {
-                testAction.Invoke(form, new object[] { form, EventArgs.Empty });
+                StartTests.Menu(form, "testActionToolStripMenuItem_Click");
                 // Same rate and format, so the copy is byte for byte the source.
                 Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(copy));
                 byte[] first = File.ReadAllBytes(copy);
 
                 WriteTone(source, 20000);
                 int errors = LogStorage.Logs.Count(LogLevel.Error);
-                testAction.Invoke(form, new object[] { form, EventArgs.Empty });
+                StartTests.Menu(form, "testActionToolStripMenuItem_Click");
 
                 Assert.Equal(first, File.ReadAllBytes(copy));
                 Assert.Equal(errors + 1, LogStorage.Logs.Count(LogLevel.Error));
