@@ -53,6 +53,8 @@ namespace DataCollectionSystem.Tests
             Assert.Equal(256000, BitConverter.ToInt32(head, 32));
             Assert.Equal(256000, BitConverter.ToInt32(head, 36));
             Assert.Equal(24 + 3 * (16 + 256000), new FileInfo(file).Length);
+            // Each packet is stamped with today's local midnight, counted in UTC.
+            Assert.Equal(new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds(), BitConverter.ToInt32(head, 24));
 
             // A reader closed part way releases the file for the next one.
             var first = new FIFO_IO_FILE();
@@ -66,6 +68,22 @@ namespace DataCollectionSystem.Tests
                 Assert.Equal(block, reader.Read_FIFO_Data());
             Assert.Null(reader.Read_FIFO_Data());
             reader.CloseFile();
+        }
+
+        [Fact]
+        public void AFileStillBeingRecordedCanBeRead()
+        {
+            var writer = new FIFO_IO_FILE();
+            writer.Init_Write_Stream(8, 1);
+            writer.Write_FIFO_Data(Block(5));
+            try
+            {
+                var reader = new FIFO_IO_FILE();
+                Assert.True(reader.Init_Read_Stream(Path.GetFullPath(writer.SaveFileName)));
+                Assert.Equal(Block(5), reader.Read_FIFO_Data());
+                reader.CloseFile();
+            }
+            finally { writer.CloseFile(); }
         }
 
         [Fact]

@@ -84,8 +84,10 @@ namespace DataCollectionSystem.Tests
             Assert.Equal(15, config.SaveSampleTimeSecond);
             Assert.Empty(config.cardInfos);
             config.IOCardPort = 50001;
+            config.InflexDBServers.Password = "a,b";
             config.SaveConfig();
             Assert.Equal(50001, ConfigValue.InitConfig(file).IOCardPort);
+            Assert.Equal("a,b", ConfigValue.InitConfig(file).InflexDBServers.Password);
 
             File.Delete(file);
             Assert.Equal(file, ConfigValue.InitConfig(file).m_FileName);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using CommonLib.DataStruct;
 using CommonLib.WavFile;
 using DataCollectionSystem.CommonLib.Data;
@@ -23,6 +24,7 @@ namespace DataCollectionSystem.Tests
             wav.SetPointCnt(2, 4);   // keep 2 points of every batch of 4
             string path = wav.SaveFileName;
             File.Delete(path);
+            Thread.Sleep(20);
 
             wav.FillBuffer(new double[] { 1, -2 });
             Assert.False(File.Exists(path));
@@ -33,6 +35,29 @@ namespace DataCollectionSystem.Tests
             Assert.True(back.GetWavePoints(out double[,] points));
             Assert.Equal(new double[] { 1, -2 }, points.Cast<double>());
             Assert.Equal(32000, BitConverter.ToInt32(File.ReadAllBytes(path), 24));
+
+            // The next batch, a block (20 ms) later within the same second, goes to a file of its own.
+            string next = wav.SaveFileName;
+            wav.FillBuffer(new double[] { 5, 6 });
+            wav.FillBuffer(new double[] { 7, 8 });
+            Assert.True(back.readWav(next));
+            Assert.True(back.GetWavePoints(out points));
+            Assert.Equal(new double[] { 5, 6 }, points.Cast<double>());
+        }
+
+        [Fact]
+        public void AStereoWavHeaderCountsBothChannelsInItsByteRateAndBlockAlign()
+        {
+            var wav = new WaveFile(len: 1000, freq: 32000);
+            Assert.True(wav.SetWavePoints(new double[,] { { 1, 2 }, { 3, 4 } }));
+            string path = Path.GetFullPath("stereo.wav");
+            File.Delete(path);
+            Assert.True(wav.writeWav(path));
+            byte[] bytes = File.ReadAllBytes(path);
+            Assert.Equal(2, BitConverter.ToInt16(bytes, 22));
+            Assert.Equal(32000 * 4, BitConverter.ToInt32(bytes, 28));
+            Assert.Equal(4, BitConverter.ToInt16(bytes, 32));
+            Assert.Equal(44 + 8, bytes.Length);
         }
 
         [Fact]
@@ -40,7 +65,7 @@ namespace DataCollectionSystem.Tests
         {
             var node = new double[16000];
             node[1720] = 3;                // band power: squares of bins 1709..1729
-            node[3900] = Math.Sqrt(201);   // first RMS: bins 3799..3998 over 201
+            node[3900] = Math.Sqrt(201);   // first RMS: bins 3799..3999 over 201
             var ring = new FFTRingArray(2) { Threshold = new double[] { 5, 1, 2, 1, 1, 1 } };
             int faults = 0;
             ring.ErrorNotify += (s, e) => { faults++; Assert.Equal("出现故障!", ((ErrorArgs)e).ErrorMessage); };

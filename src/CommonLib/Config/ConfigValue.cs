@@ -89,9 +89,9 @@ namespace CommonLib.Config
         {
             try
             {
-                string strValue = JsonConvert.SerializeObject(this);
+                // One member a line; the values themselves are written as they are.
+                string strValue = JsonConvert.SerializeObject(this, Formatting.Indented);
                 LogStorage.Logs.Add(LogLevel.Trace, "保存配置" + strValue);
-                strValue = strValue.Replace(",", ",\r\n");
                 // Overwrites the whole file. Write failures are logged and not thrown.
                 System.IO.File.WriteAllText(m_FileName, strValue);
             }

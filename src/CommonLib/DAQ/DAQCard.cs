@@ -25,6 +25,8 @@ namespace CommonLib.DAQ
 		/// </summary>
 		public static bool bOffline = true;
 		private const int RingSize = 10;
+		// Guards MainForm.FFT_Amp, which every card's thread assigns.
+		private static readonly object FFT_AmpLock = new object();
 
 		/// <summary>
 		/// 已使用的采集卡实例列表
@@ -97,7 +99,7 @@ namespace CommonLib.DAQ
 					}
 				}
 				else
-				{ base.Enable = false; CloseFiles(); }
+				{ base.Enable = false; lock (lockObj) CloseFiles(); }
 			}
 		}
 
@@ -105,13 +107,15 @@ namespace CommonLib.DAQ
 
 		public void RunGenFakeData()
 		{
-			Task.Run(() =>
+			// A thread of its own each time: a pool thread named by an earlier replay can't be
+			// renamed.
+			Task.Factory.StartNew(() =>
 			{
 				var MainTask = Thread.CurrentThread;
 				MainTask.Name = " " + HostName + " GenFakeData";
 
 				GenFakeData();
-			});
+			}, TaskCreationOptions.LongRunning);
 		}
 
 		/// <summary>
@@ -450,7 +454,7 @@ namespace CommonLib.DAQ
 
 				#region 发送到database
 
-				stopwatch.Start();
+				stopwatch.Restart();
 				if (!bOffline)
 				{
 					WriteFluxDB(innerData, HostName, ch.ToString(), na, anomalyint);
@@ -470,7 +474,7 @@ namespace CommonLib.DAQ
 				if (CardNO == MainForm.SelectCardID && ch == MainForm.SelectCardChannel)
 				{
 					//写发送容器
-					lock (MainForm.FFT_Amp)
+					lock (FFT_AmpLock)
 					{
 						// Spectral must hold more than 70 bins.
 						MainForm.FFT_Amp = Spectral[70];

@@ -172,8 +172,8 @@ namespace CommonLib.DAQ
                     if (res >= 0)
                     {
                         // The buffer is null-padded, so the text is cut at the first null. An
-                        // all-zero buffer gives no entries, and indexing [0] then throws.
-                        string str0 = Encoding.Default.GetString(HostnameBuffer).Split(new string[] { "\0" }, StringSplitOptions.RemoveEmptyEntries)[0];
+                        // all-zero buffer gives no entries, and so a null name.
+                        string str0 = Encoding.Default.GetString(HostnameBuffer).Split(new string[] { "\0" }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
 
                         if (str0 == IPaddr)
                         {
@@ -211,10 +211,11 @@ namespace CommonLib.DAQ
                     HostnameBuffer[j] = 0;
                 }
 
-                // The return code is not checked; a failed call leaves an all-zero buffer.
+                // The return code is not checked; a failed call leaves an all-zero buffer, which
+                // gives a null name.
                 VK70xNMC_Wrapper.Server_Get_ConnectedClientHandle(i, ref cardHndle[i], HostnameBuffer);
 
-                string str0 = Encoding.Default.GetString(HostnameBuffer).Split(new string[] { "\0" }, StringSplitOptions.RemoveEmptyEntries)[0];
+                string str0 = Encoding.Default.GetString(HostnameBuffer).Split(new string[] { "\0" }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
 
                 hostNames[i] = str0;
             }
@@ -300,14 +301,14 @@ namespace CommonLib.DAQ
                 // 设置初始值
                 retStatus = VK70xNMC_Wrapper.VK70xNMC_Initialize(VK70xCardIndex, 4, 16,VK70xNMC.SAMPLING_RATE,0,0,0,0);
 
-                if (VK70xCardIndex < 0) return;
+                if (retStatus < 0) return;
 
                 //等待(硬件启动时间)
                 Thread.Sleep(100);
 
                 retStatus = VK70xNMC_Wrapper.VK70xNMC_StartSampling(VK70xCardIndex);
 
-                if (VK70xCardIndex < 0) return;
+                if (retStatus < 0) return;
 
                 int tempCnt = 0;
 

@@ -99,11 +99,10 @@ namespace CommonLib.DAQ
         [DllImport(DLLName, CallingConvention = CallingConvention.Cdecl)]
         public static extern int VK70xNMC_Get_eNetParameter(int mci, byte[] tvalue, int timeout);
         /// <summary>
-        /// Marshaling a native return value directly as char[] is not supported by the default
-        /// marshaler, so calling this may throw.
+        /// Returns the native library's own version text; read it with Marshal.PtrToStringAnsi.
         /// </summary>
         [DllImport(DLLName, CallingConvention = CallingConvention.Cdecl)]
-        public static extern char[] VK70xNMC_GetVersionLot();
+        public static extern IntPtr VK70xNMC_GetVersionLot();
 
         /* 获取采样数据
          * mci - 所使用的板卡id

@@ -101,12 +101,12 @@ namespace CommonLib.DataStruct
 		private double calRMS(double[] node, int index)
 		{
 			// The begin and end points are 1-based. For 3800 to 4000, the loop sums indexes 3799
-			// to 3998 (200 values) and divides by count, which is 201.
+			// to 3999 (201 values) and divides by count, which is 201.
 			int startIndex = RMSPointBeginPoint[index] - 1;
 			int endIndex = RMSPointEndPoint[index] - 1;
 			double res = 0;
 
-			for (int i = startIndex; i < endIndex; i++)
+			for (int i = startIndex; i <= endIndex; i++)
 			{
 				res += Math.Pow(node[i], 2);
 			}

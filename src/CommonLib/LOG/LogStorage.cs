@@ -52,6 +52,8 @@ namespace CommonLib.LOG
         /// </summary>
         public int Count(LogLevel type)
         {
+            lock (logRingList)
+            {
             RingList<LogElement> elementData;
             if (type < 0)
             {
@@ -72,6 +74,7 @@ namespace CommonLib.LOG
             }
 
             return elementData.Count;
+            }
         }
 
         /// <summary>
@@ -224,7 +227,7 @@ namespace CommonLib.LOG
                 {
                     elementData = classifiedLogRingList[(LogLevel)type];
                 }
-                if (index < 0 || index > elementData.Count)
+                if (index < 0 || index >= elementData.Count)
                 {
                     throw new ArgumentOutOfRangeException();
                 }

@@ -315,6 +315,9 @@ namespace CommonLib.WavFile
 
                 wavHander.sample_bits = 16;
                 uint bytesPerSample = (uint)(wavHander.sample_bits / 8);
+                // Block align and byte rate follow the channel count.
+                wavHander.dataBlock = (ushort)(chanel_cnt * bytesPerSample);
+                wavHander.trans_speed = wavHander.SampleRate * wavHander.dataBlock;
                 // Data length in bytes, for example 1000 points * 1 channel * 16 / 8 = 2000.
                 databuff = new byte[wavHander.wav_len = (uint)(point_cnt * wavHander.Channels * wavHander.sample_bits / 8)]; ;
 
@@ -370,7 +373,9 @@ namespace CommonLib.WavFile
                     {
                         for (int j = 0; j < wavHander.Channels; j++)
                         {
-                            int data = BitConverter.ToInt16(databuff, (int)((i * wavHander.Channels + j) * bytesPerSample));
+                            int index = (int)((i * wavHander.Channels + j) * bytesPerSample);
+                            // 8-bit samples are unsigned bytes centred on 128.
+                            int data = bytesPerSample == 1 ? databuff[index] - 128 : BitConverter.ToInt16(databuff, index);
                             points[j, i] = data;
                         }
 
@@ -441,9 +446,9 @@ namespace CommonLib.WavFile
             string card = carNO.ToString();
             string line = channel.ToString();
             string filepath = DataCollectionSystem.MainForm.configValue.WaveFilePath;
-            // The configured path takes board as {0}, channel as {1} and the timestamp as {2}.
-            // Names are unique only to the second.
-            string fullpath = string.Format(filepath, card, channel, DateTime.Now.ToString("yyyy-MM-dd-HHmmss"));
+            // The configured path takes board as {0}, channel as {1} and the timestamp as {2},
+            // to the millisecond, so batches written within one second keep their own files.
+            string fullpath = string.Format(filepath, card, channel, DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff"));
             string dir = Path.GetDirectoryName(fullpath);
             if (!Directory.Exists(dir))
             {

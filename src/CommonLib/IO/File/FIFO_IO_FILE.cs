@@ -75,9 +75,9 @@ namespace CommonLib.IO.File
             {
                 System.IO.Directory.CreateDirectory(dir);
             }
-            // OpenOrCreate reuses a file with the same second-resolution name and writes from its
+            // Create empties a file with the same second-resolution name before writing from its
             // start.
-            fs = new System.IO.FileStream(SubPath, System.IO.FileMode.OpenOrCreate);
+            fs = new System.IO.FileStream(SubPath, System.IO.FileMode.Create);
             SaveFileName = SubPath;
             fifo_write = new PacketCaptureWriter(fs, LinkLayerType.User0);
             LOG.LogStorage.Logs.Add(LOG.LogLevel.Trace, $"{carNO}#板卡通道{channel}初始化写入数据流!");
@@ -117,9 +117,8 @@ namespace CommonLib.IO.File
             bool ok = false;
             try
             {
-                // Opening with only a mode requests read-write access with FileShare.Read. This
-                // fails on read-only files or files another stream holds for writing.
-                fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                // Read access only, shared with a writer that still holds the file.
+                fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                 fifo_read = new PacketCaptureReader(fs);
                 ok = true;
                 LOG.LogStorage.Logs.Add(LOG.LogLevel.Trace, $"读取数据流初始化完成,读取文件为{fileName}.");
@@ -128,6 +127,7 @@ namespace CommonLib.IO.File
             {
                 LOG.LogStorage.Logs.Add(LOG.LogLevel.Error, $"读取数据流初始化失败!");
                 LOG.LogStorage.Logs.Add(LOG.LogLevel.Error, ex.Message + "\n" + ex.StackTrace);
+                fs?.Close();
             }
             return ok;
         }
@@ -174,8 +174,9 @@ namespace CommonLib.IO.File
                     // SaveFileName. The current file is newly created, so its age keeps it.
                     if (SaveFileName != null)
                         DoEventCloseFile();
+                    bool canRead = fs.CanRead;
                     fs.Close();
-                    if (fs.CanRead)
+                    if (canRead)
                         LOG.LogStorage.Logs.Add(LOG.LogLevel.Trace, $"{carNO}#板卡通道{channel}数据流文件关闭.");
                     else
                         LOG.LogStorage.Logs.Add(LOG.LogLevel.Trace, $"写文件数据流文件关闭.");

@@ -70,8 +70,9 @@ namespace CommonLib.IO.File
 				throw new ArgumentOutOfRangeException("dateTime");
 
 			// The range check above keeps the seconds within int. The cast drops any fractional
-			// second.
-			return new UnixTime((int)dateTime.Subtract(MinDateTime).TotalSeconds);
+			// second. A local or unspecified time is taken as local and counted from the epoch
+			// in UTC, as ToDateTime reads it back.
+			return new UnixTime((int)dateTime.ToUniversalTime().Subtract(MinDateTime).TotalSeconds);
 		}
 
 		/// <summary>
