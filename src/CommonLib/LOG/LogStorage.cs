@@ -54,26 +54,26 @@ namespace CommonLib.LOG
         {
             lock (logRingList)
             {
-            RingList<LogElement> elementData;
-            if (type < 0)
-            {
-                elementData = logRingList;
-            }
-            else
-            {
-
-                try
+                RingList<LogElement> elementData;
+                if (type < 0)
                 {
-                    if (!classifiedLogRingList.TryGetValue(type, out elementData))
+                    elementData = logRingList;
+                }
+                else
+                {
+
+                    try
+                    {
+                        if (!classifiedLogRingList.TryGetValue(type, out elementData))
+                            return 0;
+                    }
+                    catch (KeyNotFoundException)
+                    {
                         return 0;
+                    }
                 }
-                catch (KeyNotFoundException)
-                {
-                    return 0;
-                }
-            }
 
-            return elementData.Count;
+                return elementData.Count;
             }
         }
 
