@@ -10,7 +10,8 @@ namespace CommonLib.WavFile
 {
     /// <summary>
     /// Holds one 16-bit PCM WAV header and a sample buffer. Points arrive through FillBuffer and
-    /// are written out one file per batch, named by board, channel and the time to the second.
+    /// are written out one file per batch, named by board, channel and the time to the
+    /// millisecond.
     /// </summary>
     public class WaveFile
     {
