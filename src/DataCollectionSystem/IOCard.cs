@@ -224,6 +224,10 @@ namespace DataCollectionSystem
             {
                 Socket socket = ar.AsyncState as Socket;
                 int length = socket.EndReceive(ar);
+                // Zero bytes means the board closed the connection. The loop ends here, since a
+                // receive re-armed on a closed connection completes at once, again and again.
+                if (length == 0)
+                    return;
                 // A closed or failed socket throws here and is swallowed, which ends the receive
                 // loop without notice.
                 string message = Encoding.ASCII.GetString(buffer, 0, length);

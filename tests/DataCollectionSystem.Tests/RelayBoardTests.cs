@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -49,6 +50,15 @@ namespace DataCollectionSystem.Tests
             Assert.Equal("OK", connected.Message);
             Assert.True(received.Wait(10000));
             Assert.Equal(card.RelayON[2] + card.RelayOff[4], IOCard.bytesToHex(received.Result));
+
+            // The board closing the connection ends the receive loop instead of spinning a core.
+            card.Connect("127.0.0.1", (ushort)port);
+            board.AcceptTcpClient().Close();
+            Task.Delay(500).Wait();
+            TimeSpan cpu = Process.GetCurrentProcess().TotalProcessorTime;
+            Task.Delay(1000).Wait();
+            Assert.InRange((Process.GetCurrentProcess().TotalProcessorTime - cpu).TotalMilliseconds, 0, 400);
+            card.Disconnect();
 
             board.Stop();
             card.Connect("127.0.0.1", (ushort)port);
