@@ -106,6 +106,7 @@ namespace DataCollectionSystem
         public static ConfigValue configValue = ConfigValue.InitConfig("DeviceConfig.json");
 
         private static volatile bool bShutdown = false;
+        private static readonly object shutdownLock = new object();
 
         private async Task<bool> Scan()
         {
@@ -134,14 +135,18 @@ namespace DataCollectionSystem
 
         private bool RescanAndConnect()
         {
-            if (!bShutdown)
+            // The flag is checked and set in one step, before the task is queued, so a second
+            // fault event arriving before the power cycle ends finds it set and queues no other.
+            bool bCycle;
+            lock (shutdownLock)
             {
-                // The flag is set inside the task, so a second call made before the task starts
-                // can still pass this check and queue another power cycle.
+                bCycle = !bShutdown;
+                bShutdown = true;
+            }
+            if (bCycle)
+            {
                 Task.Run(async () => 
                 {
-                    bShutdown = true;
-
                     // Stop the draw loop and disable the cards first. Only then close the devices
                     // and cut relay power, so nothing is reading from a card while it loses power.
                     disconnectAll();

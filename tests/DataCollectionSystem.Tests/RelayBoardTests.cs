@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using CommonLib.DAQ;
 using Xunit;
 
 namespace DataCollectionSystem.Tests
@@ -23,7 +24,7 @@ namespace DataCollectionSystem.Tests
                 using (TcpClient client = board.AcceptTcpClient())
                 using (var all = new MemoryStream())
                 {
-                    client.ReceiveTimeout = 20000;
+                    client.ReceiveTimeout = 40000;
                     client.GetStream().CopyTo(all);
                     return all.ToArray();
                 }
@@ -104,6 +105,17 @@ namespace DataCollectionSystem.Tests
                 Assert.NotEmpty(MainForm.ListDAQCards);
                 StartTests.Menu(form, "联机CToolStripMenuItem_Click");
 
+                // Two fault events close together power-cycle the cards once, then 联机 again, also
+                // when a busy thread pool starts the power cycle late.
+                DAQCard faulty = MainForm.ListDAQCards[0];
+                var busy = new System.Threading.ManualResetEventSlim();
+                for (int n = 0; n < 64; n++)
+                    Task.Run(() => busy.Wait());
+                faulty.DoReConnectAll();
+                faulty.DoReConnectAll();
+                busy.Set();
+                Assert.True(StartTests.PumpUntil(() => MainForm.ListDAQCards.Count > 0 && MainForm.ListDAQCards[0] != faulty && MainForm.ListDAQCards[0].Enable, 45000));
+
                 answer.Start();
                 form.Close();
                 Assert.Equal("提示|您确定要退出程序吗？", asked);
@@ -114,7 +126,8 @@ namespace DataCollectionSystem.Tests
                 form.Close();
                 Assert.True(received.Wait(10000));
                 IOCard relay = form.RelayCard;
-                Assert.Equal(string.Concat(relay.RelayON) + string.Concat(relay.RelayOff), IOCard.bytesToHex(received.Result));
+                string on = string.Concat(relay.RelayON), off = string.Concat(relay.RelayOff);
+                Assert.Equal(on + off + on + off, IOCard.bytesToHex(received.Result));
                 Assert.False(MainForm.ListDAQCards[0].Enable);
             }
             finally
