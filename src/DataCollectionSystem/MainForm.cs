@@ -381,8 +381,12 @@ namespace DataCollectionSystem
 
                         GraphPane pane = Zed.GraphPane;
 
-                        // The top of the Y axis gets 20 % headroom above the largest value.
-                        pane.YAxis.Scale.Max = MaxPowerValue * 1.2f;
+                        // The top of the Y axis gets 20 % headroom above the largest value. For
+                        // example, a maximum of 2 gives 2.4, and a maximum of -2 gives -1.6.
+                        if (MaxPowerValue < 0)
+                            pane.YAxis.Scale.Max = MaxPowerValue * 0.8f;
+                        else
+                            pane.YAxis.Scale.Max = MaxPowerValue * 1.2f;
 
                         // The bottom always moves away from zero. For example, a minimum of 2
                         // gives 1.8, and a minimum of -2 gives -2.2.
@@ -547,7 +551,9 @@ namespace DataCollectionSystem
                     // MonitorDevices.json must match DeviceConfig.json. With fewer tree nodes the
                     // index throws, the exception is caught, and the remaining cards are skipped.
                     treeDevices.Nodes[0].Nodes[i].Tag = configValue.cardInfos[i].HostName;
-                    treeDevices.Nodes[0].Nodes[i].Text += string.Format("-{0}", configValue.cardInfos[i].HostName);
+                    // The label is set from the device name, so a rescan does not append the host
+                    // name again.
+                    treeDevices.Nodes[0].Nodes[i].Text = string.Format("{0}-{1}", monitorDevices.listMonitorDevices[0].devices[i].Name, configValue.cardInfos[i].HostName);
                     treeDevices.Nodes[0].Nodes[i].Tag = configValue.cardInfos[i].HostName;
                 }
                 treeDevices.Nodes[0].Nodes[0].ImageIndex = 0;
@@ -592,6 +598,7 @@ namespace DataCollectionSystem
                     double[] VolArray;
                     double[] FFTArray;
                     double[] Array;
+                    double[] Freq;
 
                     DisplayPointArray vol;
 
@@ -609,6 +616,7 @@ namespace DataCollectionSystem
                         VolArray = new double[vol.Line1Display.Length];
                         FFTArray = new double[vol.Line1FFTDisplay.Length];
                         Array = new double[vol.Line1Display.Length];
+                        Freq = new double[vol.Line1Display.Length];
 
                         for (int i = 0; i < vol.Line1Display.Length; i++)
                         {
@@ -619,17 +627,19 @@ namespace DataCollectionSystem
                             // X runs downward from N to 1, so the first sample is at the right
                             // edge. For example, with 1000 samples: 1000, 999, …, 1.
                             Array[i] = vol.Line1Display.Length - i;
+                            // A block is one second of samples, so spectrum bin i is i Hz.
+                            Freq[i] = i;
                         }
 
-                        // The spectrum below reuses the same descending X values.
                         DrawLineByData(VolArray, Array);
 
-                        DrawLineByData2(FFTArray, Array);
+                        DrawLineByData2(FFTArray, Freq);
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                LogStorage.Logs.Add(LogLevel.Error, ex.Message + ex.StackTrace);
             }
         }
 
@@ -723,8 +733,8 @@ namespace DataCollectionSystem
                 pane.IsPenWidthScaled = true;
 
                 pane.Fill = new Fill(Color.FromArgb(0, 1, 65));
-                zedGraphControl_Amp.MasterPane.Fill.IsVisible = false;
-                zedGraphControl_Amp.GraphPane.Chart.Fill.IsVisible = false;
+                zedGraphControl_Freq.MasterPane.Fill.IsVisible = false;
+                zedGraphControl_Freq.GraphPane.Chart.Fill.IsVisible = false;
 
                 pane.Title.Text = "频谱曲线";
                 pane.Title.IsVisible = false;
