@@ -78,8 +78,9 @@ namespace DataCollectionSystem
             mysqlCSB.UserID = userName;
             mysqlCSB.Password = Password;
 
-            // Each call creates a fresh connection, so its state is always Closed and Open always
-            // runs; a failed open throws out of ConnectDB.
+            // Each call closes the previous connection and creates a fresh one, so its state is
+            // always Closed and Open always runs; a failed open throws out of ConnectDB.
+            mySqlConnection?.Close();
             mySqlConnection = new MySqlConnection(mysqlCSB.ToString());
             if (mySqlConnection.State == ConnectionState.Closed) mySqlConnection.Open();
         }

@@ -183,6 +183,8 @@ namespace DataCollectionSystem
         {
             try
             {
+                // A socket from an earlier Connect is closed before it is replaced.
+                socket?.Close();
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.Connect(IP, Port);
                 EventConnect?.Invoke(this, new IntEvetArgs(1, "OK"));
@@ -193,6 +195,7 @@ namespace DataCollectionSystem
             catch (Exception EX)
             {
                 //连接失败
+                socket?.Close();
                 EventConnect?.Invoke(this, new IntEvetArgs(0, EX.Message));
             }
         }
