@@ -857,7 +857,14 @@ namespace DataCollectionSystem
 
         private void AutoYaxis(double max, double min, ZedGraphControl zed)
         {
-            // Ten major divisions across the data range. If max equals min the step is zero.
+            // A flat curve, such as an idle channel's zeros, has no range of its own. It gets one
+            // unit either side, so the step is not zero and the axis and curve still draw.
+            if (max == min)
+            {
+                max += 1;
+                min -= 1;
+            }
+            // Ten major divisions across the data range.
             double step = (max - min) / 10;
             //纵坐标设置
             GraphPane pane = zed.GraphPane;
