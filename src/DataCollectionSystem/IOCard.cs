@@ -183,6 +183,8 @@ namespace DataCollectionSystem
         {
             try
             {
+                // A socket from an earlier Connect is closed before it is replaced.
+                socket?.Close();
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.Connect(IP, Port);
                 EventConnect?.Invoke(this, new IntEvetArgs(1, "OK"));
@@ -193,6 +195,7 @@ namespace DataCollectionSystem
             catch (Exception EX)
             {
                 //连接失败
+                socket?.Close();
                 EventConnect?.Invoke(this, new IntEvetArgs(0, EX.Message));
             }
         }
@@ -224,6 +227,10 @@ namespace DataCollectionSystem
             {
                 Socket socket = ar.AsyncState as Socket;
                 int length = socket.EndReceive(ar);
+                // Zero bytes means the board closed the connection. The loop ends here, since a
+                // receive re-armed on a closed connection completes at once, again and again.
+                if (length == 0)
+                    return;
                 // A closed or failed socket throws here and is swallowed, which ends the receive
                 // loop without notice.
                 string message = Encoding.ASCII.GetString(buffer, 0, length);
