@@ -64,14 +64,16 @@ namespace DataCollectionSystem
 
         public static List<DAQCard> ListDAQCards { get; private set; } = new List<DAQCard>(4);
 
-        public static Queue drawLinedataQueue = new Queue();
+        // The cards' threads enqueue and the UI thread dequeues, so each chart queue is
+        // synchronized.
+        public static Queue drawLinedataQueue = Queue.Synchronized(new Queue());
 
         public static Queue drawBarChartdataQueue = new Queue();
 
         /// <summary>
         /// One queue per trend chart, six in all, in the same order as ZedPowers.
         /// </summary>
-        public static List<Queue> PowerQueues = new List<Queue> { new Queue() , new Queue(), new Queue(), new Queue(),new Queue(),new Queue() };
+        public static List<Queue> PowerQueues = new List<Queue> { Queue.Synchronized(new Queue()), Queue.Synchronized(new Queue()), Queue.Synchronized(new Queue()), Queue.Synchronized(new Queue()), Queue.Synchronized(new Queue()), Queue.Synchronized(new Queue()) };
 
         LineItem curve1;
         LineItem curve2_1;
@@ -602,8 +604,7 @@ namespace DataCollectionSystem
 
                     DisplayPointArray vol;
 
-                    // Producers must lock on this same form instance when they enqueue. Queue is
-                    // not thread-safe.
+                    // The queue is synchronized: the cards' threads enqueue without this lock.
                     lock (this)
                     {
                         vol = drawLinedataQueue.Dequeue() as DisplayPointArray;
