@@ -21,9 +21,13 @@ namespace DataCollectionSystem
         public static void SaveDataTableToExcel2(double[] line1Datas, double[] line2Datas, DateTime beginTime, int fileNumber)
         {
             // The name carries a seconds-resolution timestamp plus fileNumber, so two calls in the
-            // same second with the same number target the same file. This path does not create
-            // excelExport, so the folder must already exist.
+            // same second with the same number target the same file.
             String filePath = Environment.CurrentDirectory + string.Format(@"\excelExport\{0}_{1}.xls", DateTime.Now.ToString("yyyy-MM-dd-HHmmss"), fileNumber);
+            String directoryPath = Path.GetDirectoryName(filePath);
+            if (!Directory.Exists(directoryPath))
+            {
+                Directory.CreateDirectory(directoryPath);
+            }
 
             Stream stream = File.Create(filePath);
             // Code page 0 is the system default ANSI code page, which lets a spreadsheet program
@@ -34,9 +38,7 @@ namespace DataCollectionSystem
             {
                 str += string.Format("             报表数据      ");
                 sw.WriteLine(str);
-                // str is not cleared after the title line, so the title text is repeated at the
-                // start of the header row.
-                str += "编  号";
+                str = "编  号";
                 str += "\t";
                 str += "   记 录 时 间  ";
                 str += "\t";
@@ -69,7 +71,7 @@ namespace DataCollectionSystem
                 // location.
                 sw.Close();
                 stream.Close();
-                Process.Start(Environment.CurrentDirectory + @"\excelExport");
+                OpenExportFolder();
             }
 
         }
@@ -177,10 +179,10 @@ namespace DataCollectionSystem
                     str = string.Format("ID,PointValue,");
                     sw.WriteLine(str);
 
-                    // The loop uses fileNumber as the row count, not the array length, so
-                    // fileNumber must not exceed line1Datas.Length; a larger value throws
-                    // IndexOutOfRange, which is caught and shown to the user.
-                    for (int i = 0; i < fileNumber; i++)
+                    // fileNumber is the count of samples read, which can pass the array's
+                    // length (a zero-second range still counts its first sample); only the
+                    // samples that the array holds are written.
+                    for (int i = 0; i < fileNumber && i < line1Datas.Length; i++)
                     {
                         str = string.Empty;
                         str = string.Format("{0},{1},", i + 1, line1Datas[i]);

@@ -128,6 +128,12 @@ namespace DataCollectionSystem.Tests
                 Find<Button>(form, "BtnExport").PerformClick();
 
                 AssertRows(ExportedRows(32000), recorded.Skip(32000).Take(32000));
+
+                // A range of no seconds exports no rows.
+                Directory.Delete(ExportDir, true);
+                end.Value = 31;
+                Find<Button>(form, "BtnExport").PerformClick();
+                ExportedRows(0);
             }
         }
 
@@ -171,6 +177,14 @@ namespace DataCollectionSystem.Tests
                 NewShow_FIFO_Line_Form.BatchExportDataToExcel(dialog.fileinfos);
             }
             AssertRows(ExportedRows(96000), first.Concat(second));
+        }
+
+        [Fact]
+        public void XlsExportCreatesTheExportFolder()
+        {
+            ExcelHelper.SaveDataTableToExcel2(new[] { 1.5, 2.5 }, null, T0, 7);
+            string[] rows = File.ReadAllLines(Directory.GetFiles(ExportDir, "*_7.xls").Single());
+            Assert.Equal(new[] { "1", T0.ToString(), "2.5", "" }, rows[3].Split('\t'));
         }
     }
 }
