@@ -35,8 +35,8 @@ namespace DataCollectionSystem
         private void DlgBatchExportForm_Load(object sender, EventArgs e)
         {
             // Files are ordered by the number after the last '-' in the name, so "run-9" sorts
-            // before "run-10". A name with no '-' is parsed whole, and any name whose last part is
-            // not an integer makes int.Parse throw during Load.
+            // before "run-10". A name with no '-' is parsed whole, and a name whose last part is
+            // not an integer counts as 0.
             fileinfos = global::CommonLib.IO.CommonFile.GetAllFilesInDirectory(FileDirectory, "*.cap").OrderBy(fileinfo =>
             {
                 string[] FileNameArry = Path.GetFileNameWithoutExtension(fileinfo.FullName).Split('-');
@@ -44,7 +44,7 @@ namespace DataCollectionSystem
                 string FileMaxIndex = "0";
                 if (ArryLength > 0)
                     FileMaxIndex = FileNameArry[ArryLength - 1];
-                return int.Parse(FileMaxIndex);
+                return int.TryParse(FileMaxIndex, out int index) ? index : 0;
             }).ToList();
 
             // StartFileName must name an existing .cap file in FileDirectory before the dialog
@@ -71,8 +71,8 @@ namespace DataCollectionSystem
             }
             // Both boxes show the start file at first, so accepting without changes exports just
             // that one file.
-            this.cmbStartFile.SelectedText = StartFileName;
-            this.cmbEndFile.SelectedText = StartFileName;
+            this.cmbStartFile.SelectedItem = StartFileName;
+            this.cmbEndFile.SelectedItem = StartFileName;
             EndFileName = StartFileName;
 
         }
@@ -89,7 +89,7 @@ namespace DataCollectionSystem
                 string FileMaxIndex = "0";
                 if (ArryLength > 0)
                     FileMaxIndex = FileNameArry[ArryLength - 1];
-                return int.Parse(FileMaxIndex);
+                return int.TryParse(FileMaxIndex, out int index) ? index : 0;
             };
 
             var startFileinfo = global::CommonLib.IO.CommonFile.GetAllFilesInDirectory(FileDirectory, StartFileName + ".cap");

@@ -167,6 +167,8 @@ namespace DataCollectionSystem.Tests
             double[] first = Record(T0, 1, 0);
             double[] second = Record(T0.AddMinutes(1), 2, 10);
             Record(T0.AddMinutes(2), 1, 20);
+            // A copy whose name does not end in a number is listed but left out of the range.
+            File.Copy(Path.Combine(LineDir, Name(T0) + ".cap"), Path.Combine(LineDir, Name(T0) + "-copy.cap"));
             using (var dialog = new DlgBatchExportForm { StartFileName = Name(T0) })
             {
                 // Set as BtnBatchExport_Click sets it.
