@@ -1086,8 +1086,7 @@ namespace DataCollectionSystem
                     string last = form.EndFileName;
                     string[] strs = new string[] { fisrt, last };
                     List<FileInfo> files = form.fileinfos;
-                    // Wait blocks the UI thread until every file is written. The button is
-                    // re-enabled only when the dialog returns OK.
+                    // Wait blocks the UI thread until every file is written.
                     Task task = new Task(() =>
                        {
                            BatchExportDataToExcel(files);
@@ -1095,8 +1094,8 @@ namespace DataCollectionSystem
                     task.Start();
                     task.Wait();
                     MessageBox.Show("导出完毕!");
-                    this.BtnBatchExport.Enabled = true;
                 }
+                this.BtnBatchExport.Enabled = true;
             }
         }
 

@@ -188,5 +188,21 @@ namespace DataCollectionSystem.Tests
             string[] rows = File.ReadAllLines(Directory.GetFiles(ExportDir, "*_7.xls").Single());
             Assert.Equal(new[] { "1", T0.ToString(), "2.5", "" }, rows[3].Split('\t'));
         }
+
+        [Fact]
+        public void BatchExportOpensAgainAfterACancel()
+        {
+            Record(T0, 1, 0);
+            using (var form = new NewShow_FIFO_Line_Form())
+            using (var cancel = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                form.Show();
+                Find<TreeView>(form, "treeView1").SelectedNode = FileNode(form, T0);
+                cancel.Tick += (s, e) => Application.OpenForms.OfType<DlgBatchExportForm>().ToList().ForEach(d => Find<Button>(d, "BtnCancel").PerformClick());
+                cancel.Start();
+                Find<Button>(form, "BtnBatchExport").PerformClick();
+                Assert.True(Find<Button>(form, "BtnBatchExport").Enabled);
+            }
+        }
     }
 }
