@@ -746,14 +746,14 @@ namespace DataCollectionSystem
                 recordCount = 0;
                 fileCount = 1;
 
-                string dateTimeBegin = string.Format("{0} {1}:{2}:{3}", dateTimePickerStart.Text, numericUpDownHourStart.Value, numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value);
-                string dateTimeBE = string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value);
+                string dateTimeBegin = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerStart.Text, numericUpDownHourStart.Value, numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value)));
+                string dateTimeBE = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
                 DateTime t_dtBegin = DateTime.Parse(dateTimeBegin);
                 DateTime t_dtEnd = DateTime.Parse(dateTimeBE);
                 // Only whole seconds count here, because the pickers have second resolution. A
                 // start of 10:00:05 and an end of 10:00:06 give 1.
                 int hours = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
-                string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
+                string file = (string)Invoke(new Func<string>(() => Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap"));
                 currentFile = file;
                 fifoRead2.CloseFile();
 
@@ -923,7 +923,7 @@ namespace DataCollectionSystem
                 stopReadFile = false;
 
                 // ShowLine reads the file on a separate thread. It reads the picker and tree
-                // controls, and DrawLineByData draws its points on the UI thread.
+                // controls, and DrawLineByData draws its points, on the UI thread.
                 Thread th = new Thread(new ThreadStart(ShowLine));
                 th.Start();
             }
@@ -944,8 +944,8 @@ namespace DataCollectionSystem
                 recordCount = 0;
                 fileCount = 1;
 
-                string dateTimeBegin = string.Format("{0} {1}:{2}:{3}",dateTimePickerStart.Text,numericUpDownHourStart.Value,numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value);
-                string dateTimeBE = string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value);
+                string dateTimeBegin = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}",dateTimePickerStart.Text,numericUpDownHourStart.Value,numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value)));
+                string dateTimeBE = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
                 DateTime t_dtBegin = DateTime.Parse(dateTimeBegin);
                 DateTime t_dtEnd = DateTime.Parse(dateTimeBE);
                 // This is the selected range in whole seconds. Multiplied by 32000 below, it is
@@ -953,7 +953,7 @@ namespace DataCollectionSystem
                 int hours = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
                 // The selected node must be a file node at level 2: device, then group, then file.
                 // Otherwise Parent.Parent is null and the exception is logged.
-                string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
+                string file = (string)Invoke(new Func<string>(() => Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap"));
                 // This is called before opening the file, so a card that is still writing the same
                 // file re-initialises its FIFO and wave files.
                 this.reNewCaptureFile(file);
