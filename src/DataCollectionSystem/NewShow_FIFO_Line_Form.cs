@@ -36,6 +36,10 @@ namespace DataCollectionSystem
         /// 用于暂停或继续读文件
         /// </summary>
         private bool stopReadFile = false;
+        /// <summary>
+        /// 查看波形的读文件线程
+        /// </summary>
+        private Thread showLineThread;
         public NewShow_FIFO_Line_Form()
         {
             InitializeComponent();
@@ -440,8 +444,10 @@ namespace DataCollectionSystem
             try
             {
                 selectNode = e.Node;
-                // The shared reader is closed and the chart cleared before a new file is chosen,
-                // so a plot from the last file is not mixed in.
+                // A running plot stops at its next sample, the shared reader is closed and the
+                // chart cleared before a new file is chosen, so a plot from the last file is not
+                // mixed in.
+                stopReadFile = true;
                 fifoRead.CloseFile();
                 ClearLine();
                 currentFileName = e.Node.Text;
@@ -740,6 +746,8 @@ namespace DataCollectionSystem
         {
             double[] ay = null;
             double[] yy = null;
+            // Each export counts its own samples, so a plot started meanwhile cannot reset them.
+            int recordCount = 0;
             try
             {
                 Thread.Sleep(10);
@@ -916,6 +924,11 @@ namespace DataCollectionSystem
                 myPane.XAxis.MajorGrid.DashOff = 1F;
                 myPane.XAxis.Scale.MajorStep = cell;
                 myPane.XAxis.Scale.Mag = 0;
+                // A plot still running stops at its next sample, and its last point is drawn,
+                // before the chart is cleared; the two never share the reader or the chart.
+                stopReadFile = true;
+                while (showLineThread != null && showLineThread.IsAlive)
+                    Application.DoEvents();
                 // ClearLine must run before the worker starts. It resets x to 0, and
                 // DrawLineByData relies on that.
                 ClearLine();
@@ -925,6 +938,7 @@ namespace DataCollectionSystem
                 // ShowLine reads the file on a separate thread. It reads the picker and tree
                 // controls, and DrawLineByData draws its points, on the UI thread.
                 Thread th = new Thread(new ThreadStart(ShowLine));
+                showLineThread = th;
                 th.Start();
             }
             catch (Exception ex)
@@ -939,9 +953,9 @@ namespace DataCollectionSystem
         {
             try
             {
-                // recordCount and fileCount are static and shared with ExportDataToExcel and
-                // ExportOneFile, so each run resets them first.
-                recordCount = 0;
+                // Each plot counts its own samples; fileCount is static and shared with
+                // ExportDataToExcel, so each run resets it first.
+                int recordCount = 0;
                 fileCount = 1;
 
                 string dateTimeBegin = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}",dateTimePickerStart.Text,numericUpDownHourStart.Value,numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value)));
