@@ -586,9 +586,8 @@ namespace DataCollectionSystem
         /// <param name="e"></param>
         private void button2_Click(object sender, EventArgs e)
         {
-            // This path uses only two tree levels under FIFO_Data, unlike ShowLine. Rows are built
-            // but never added to a list view.
-            string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
+            // Rows are built but never added to a list view.
+            string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
             currentFile = file;
             fifoRead.CloseFile();
             if (fifoRead.Init_Read_Stream(file))
