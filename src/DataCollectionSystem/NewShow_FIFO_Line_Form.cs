@@ -36,6 +36,10 @@ namespace DataCollectionSystem
         /// 用于暂停或继续读文件
         /// </summary>
         private bool stopReadFile = false;
+        /// <summary>
+        /// 查看波形的读文件线程
+        /// </summary>
+        private Thread showLineThread;
         public NewShow_FIFO_Line_Form()
         {
             InitializeComponent();
@@ -440,8 +444,10 @@ namespace DataCollectionSystem
             try
             {
                 selectNode = e.Node;
-                // The shared reader is closed and the chart cleared before a new file is chosen,
-                // so a plot from the last file is not mixed in.
+                // A running plot stops at its next sample, the shared reader is closed and the
+                // chart cleared before a new file is chosen, so a plot from the last file is not
+                // mixed in.
+                stopReadFile = true;
                 fifoRead.CloseFile();
                 ClearLine();
                 currentFileName = e.Node.Text;
@@ -580,9 +586,8 @@ namespace DataCollectionSystem
         /// <param name="e"></param>
         private void button2_Click(object sender, EventArgs e)
         {
-            // This path uses only two tree levels under FIFO_Data, unlike ShowLine. Rows are built
-            // but never added to a list view.
-            string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
+            // Rows are built but never added to a list view.
+            string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
             currentFile = file;
             fifoRead.CloseFile();
             if (fifoRead.Init_Read_Stream(file))
@@ -740,20 +745,22 @@ namespace DataCollectionSystem
         {
             double[] ay = null;
             double[] yy = null;
+            // Each export counts its own samples, so a plot started meanwhile cannot reset them.
+            int recordCount = 0;
             try
             {
                 Thread.Sleep(10);
                 recordCount = 0;
                 fileCount = 1;
 
-                string dateTimeBegin = string.Format("{0} {1}:{2}:{3}", dateTimePickerStart.Text, numericUpDownHourStart.Value, numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value);
-                string dateTimeBE = string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value);
+                string dateTimeBegin = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerStart.Text, numericUpDownHourStart.Value, numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value)));
+                string dateTimeBE = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
                 DateTime t_dtBegin = DateTime.Parse(dateTimeBegin);
                 DateTime t_dtEnd = DateTime.Parse(dateTimeBE);
                 // Only whole seconds count here, because the pickers have second resolution. A
                 // start of 10:00:05 and an end of 10:00:06 give 1.
                 int hours = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
-                string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
+                string file = (string)Invoke(new Func<string>(() => Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap"));
                 currentFile = file;
                 fifoRead2.CloseFile();
 
@@ -916,6 +923,11 @@ namespace DataCollectionSystem
                 myPane.XAxis.MajorGrid.DashOff = 1F;
                 myPane.XAxis.Scale.MajorStep = cell;
                 myPane.XAxis.Scale.Mag = 0;
+                // A plot still running stops at its next sample, and its last point is drawn,
+                // before the chart is cleared; the two never share the reader or the chart.
+                stopReadFile = true;
+                while (showLineThread != null && showLineThread.IsAlive)
+                    Application.DoEvents();
                 // ClearLine must run before the worker starts. It resets x to 0, and
                 // DrawLineByData relies on that.
                 ClearLine();
@@ -923,8 +935,9 @@ namespace DataCollectionSystem
                 stopReadFile = false;
 
                 // ShowLine reads the file on a separate thread. It reads the picker and tree
-                // controls, and DrawLineByData draws its points on the UI thread.
+                // controls, and DrawLineByData draws its points, on the UI thread.
                 Thread th = new Thread(new ThreadStart(ShowLine));
+                showLineThread = th;
                 th.Start();
             }
             catch (Exception ex)
@@ -939,13 +952,13 @@ namespace DataCollectionSystem
         {
             try
             {
-                // recordCount and fileCount are static and shared with ExportDataToExcel and
-                // ExportOneFile, so each run resets them first.
-                recordCount = 0;
+                // Each plot counts its own samples; fileCount is static and shared with
+                // ExportDataToExcel, so each run resets it first.
+                int recordCount = 0;
                 fileCount = 1;
 
-                string dateTimeBegin = string.Format("{0} {1}:{2}:{3}",dateTimePickerStart.Text,numericUpDownHourStart.Value,numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value);
-                string dateTimeBE = string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value);
+                string dateTimeBegin = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}",dateTimePickerStart.Text,numericUpDownHourStart.Value,numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value)));
+                string dateTimeBE = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
                 DateTime t_dtBegin = DateTime.Parse(dateTimeBegin);
                 DateTime t_dtEnd = DateTime.Parse(dateTimeBE);
                 // This is the selected range in whole seconds. Multiplied by 32000 below, it is
@@ -953,7 +966,7 @@ namespace DataCollectionSystem
                 int hours = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
                 // The selected node must be a file node at level 2: device, then group, then file.
                 // Otherwise Parent.Parent is null and the exception is logged.
-                string file = Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap";
+                string file = (string)Invoke(new Func<string>(() => Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap"));
                 // This is called before opening the file, so a card that is still writing the same
                 // file re-initialises its FIFO and wave files.
                 this.reNewCaptureFile(file);
@@ -1086,8 +1099,7 @@ namespace DataCollectionSystem
                     string last = form.EndFileName;
                     string[] strs = new string[] { fisrt, last };
                     List<FileInfo> files = form.fileinfos;
-                    // Wait blocks the UI thread until every file is written. The button is
-                    // re-enabled only when the dialog returns OK.
+                    // Wait blocks the UI thread until every file is written.
                     Task task = new Task(() =>
                        {
                            BatchExportDataToExcel(files);
@@ -1095,8 +1107,8 @@ namespace DataCollectionSystem
                     task.Start();
                     task.Wait();
                     MessageBox.Show("导出完毕!");
-                    this.BtnBatchExport.Enabled = true;
                 }
+                this.BtnBatchExport.Enabled = true;
             }
         }
 

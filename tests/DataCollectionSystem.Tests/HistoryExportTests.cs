@@ -128,6 +128,12 @@ namespace DataCollectionSystem.Tests
                 Find<Button>(form, "BtnExport").PerformClick();
 
                 AssertRows(ExportedRows(32000), recorded.Skip(32000).Take(32000));
+
+                // A range of no seconds exports no rows.
+                Directory.Delete(ExportDir, true);
+                end.Value = 31;
+                Find<Button>(form, "BtnExport").PerformClick();
+                ExportedRows(0);
             }
         }
 
@@ -161,6 +167,8 @@ namespace DataCollectionSystem.Tests
             double[] first = Record(T0, 1, 0);
             double[] second = Record(T0.AddMinutes(1), 2, 10);
             Record(T0.AddMinutes(2), 1, 20);
+            // A copy whose name does not end in a number is listed but left out of the range.
+            File.Copy(Path.Combine(LineDir, Name(T0) + ".cap"), Path.Combine(LineDir, Name(T0) + "-copy.cap"));
             using (var dialog = new DlgBatchExportForm { StartFileName = Name(T0) })
             {
                 // Set as BtnBatchExport_Click sets it.
@@ -171,6 +179,30 @@ namespace DataCollectionSystem.Tests
                 NewShow_FIFO_Line_Form.BatchExportDataToExcel(dialog.fileinfos);
             }
             AssertRows(ExportedRows(96000), first.Concat(second));
+        }
+
+        [Fact]
+        public void XlsExportCreatesTheExportFolder()
+        {
+            ExcelHelper.SaveDataTableToExcel2(new[] { 1.5, 2.5 }, null, T0, 7);
+            string[] rows = File.ReadAllLines(Directory.GetFiles(ExportDir, "*_7.xls").Single());
+            Assert.Equal(new[] { "1", T0.ToString(), "2.5", "" }, rows[3].Split('\t'));
+        }
+
+        [Fact]
+        public void BatchExportOpensAgainAfterACancel()
+        {
+            Record(T0, 1, 0);
+            using (var form = new NewShow_FIFO_Line_Form())
+            using (var cancel = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                form.Show();
+                Find<TreeView>(form, "treeView1").SelectedNode = FileNode(form, T0);
+                cancel.Tick += (s, e) => Application.OpenForms.OfType<DlgBatchExportForm>().ToList().ForEach(d => Find<Button>(d, "BtnCancel").PerformClick());
+                cancel.Start();
+                Find<Button>(form, "BtnBatchExport").PerformClick();
+                Assert.True(Find<Button>(form, "BtnBatchExport").Enabled);
+            }
         }
     }
 }
