@@ -89,7 +89,7 @@ namespace CommonLib.DAQ
 				{
 					// Files and rings must exist before frames start arriving. InitFiles reads
 					// Threashold, so that must hold at least four rows of six values.
-					InitFiles(4);
+					InitFiles(channels);
 					if (!bOffline)
 						base.Enable = value;
 					else
@@ -111,8 +111,7 @@ namespace CommonLib.DAQ
 			// renamed.
 			Task.Factory.StartNew(() =>
 			{
-				var MainTask = Thread.CurrentThread;
-				MainTask.Name = " " + HostName + " GenFakeData";
+				Thread.CurrentThread.Name = " " + HostName + " GenFakeData";
 
 				GenFakeData();
 			}, TaskCreationOptions.LongRunning);
@@ -198,10 +197,9 @@ namespace CommonLib.DAQ
 			if (chDatas == null)
 			{
 				chDatas = new double[channels][];
-				int ArrayLength = 32000;
 				for (int ch = 0; ch < channels; ch++)
 				{
-					chDatas[ch] = new double[ArrayLength];
+					chDatas[ch] = new double[DATA_COUNT_PERCH];
 				}
 				for (int ch = 0; ch < channels / 2; ch++)
 				{
@@ -309,10 +307,10 @@ namespace CommonLib.DAQ
 
 					if (!bOffline)
 					{
-						for (int ch = 0; ch < 4; ch++)
+						for (int ch = 0; ch < channels; ch++)
 						{
-							chDatas[ch] = new double[32000];
-							for (int i = 0; i < 32000; i++)
+							chDatas[ch] = new double[DATA_COUNT_PERCH];
+							for (int i = 0; i < DATA_COUNT_PERCH; i++)
 							{
 								chDatas[ch][i] = readData[ch, i];
 							}
@@ -333,8 +331,7 @@ namespace CommonLib.DAQ
 						// 256000 bytes. The source must therefore hold at least 32000 doubles.
 						System.Buffer.BlockCopy(autoRangeList[i], 0, WriteFileBuffers[i], 0, WriteFileBuffers[i].GetLength(0) * Marshal.SizeOf(WriteFileBuffers[i][0]));
 						//线程内写入数据
-						var index = i;
-						ListFIFOFile[index].Write_FIFO_Data(WriteFileBuffers[index]);
+						ListFIFOFile[i].Write_FIFO_Data(WriteFileBuffers[i]);
 						ListWavFile[i].FillBuffer(autoRangeList[i]);
 					}
 
@@ -349,8 +346,8 @@ namespace CommonLib.DAQ
 
 					// Both FIFO files rotate once the configured time has passed since file 0
 					// started.
-					var TimeSpan = System.DateTime.Now - ListFIFOFile[0].StartTime;
-					if (TimeSpan >= MainForm.configValue.spitTime)
+					var elapsed = System.DateTime.Now - ListFIFOFile[0].StartTime;
+					if (elapsed >= MainForm.configValue.spitTime)
 					{
 						reInitFIFOFiles();
 					}
@@ -397,12 +394,10 @@ namespace CommonLib.DAQ
 
 		private void UpdateChart(double[][] chDatas2)
 		{
-			var monitorDeviceORE = MainForm.monitorDevices.listMonitorDevices[0];
+			var monitorDevice = MainForm.monitorDevices.listMonitorDevices[0];
 
-			string MonitorKind = string.Empty;
-			var index_device = CardNO;
 			// CardNO must be a valid index into the devices of the first monitor device.
-			MonitorKind = monitorDeviceORE.devices[CardNO].Name;
+			string MonitorKind = monitorDevice.devices[CardNO].Name;
 
 			int ch;
 			int len = chDatas2.GetLength(0);
@@ -437,8 +432,8 @@ namespace CommonLib.DAQ
 				double[] voltageIns = new double[arrLength];
 				// checkError gets its own copy, separate from innerData.Line1Display.
 				Array.Copy(chDatas2[ch], voltageIns, arrLength);
-				bool na = false; int anomalyint = 0;
-				ListDP[ch].checkError(MonitorKind, voltageIns, out na, out anomalyint);
+				bool anomaly = false; int anomalyint = 0;
+				ListDP[ch].checkError(MonitorKind, voltageIns, out anomaly, out anomalyint);
 
 				#endregion spectral anomalies sensors（光谱异常检测）
 
@@ -457,7 +452,7 @@ namespace CommonLib.DAQ
 				stopwatch.Restart();
 				if (!bOffline)
 				{
-					WriteFluxDB(innerData, HostName, ch.ToString(), na, anomalyint);
+					WriteFluxDB(innerData, HostName, ch.ToString(), anomaly, anomalyint);
 				}
 				stopwatch.Stop();
 
@@ -623,11 +618,11 @@ namespace CommonLib.DAQ
 			ListWavFile = new List<WaveFile>(2);
 			for (int i = 0; i < 2; i++)
 			{
-				WaveFile waveFile = new WaveFile(len: 1000, freq: 32000);
+				WaveFile waveFile = new WaveFile(len: 1000, freq: SAMPLING_RATE);
 				waveFile.Init_Write_Stream(CardNO, ListWavFile.Count);
 				// Seconds times 32000 samples, so 60 seconds gives 1,920,000 samples.
-				var totalSamples = MainForm.configValue.SaveSampleTimeSecond * 32000;
-				var OnceSamples = MainForm.configValue.PerSampleTimeSecond * 32000;
+				var totalSamples = MainForm.configValue.SaveSampleTimeSecond * SAMPLING_RATE;
+				var OnceSamples = MainForm.configValue.PerSampleTimeSecond * SAMPLING_RATE;
 				waveFile.SetPointCnt(totalSamples, OnceSamples);
 				ListWavFile.Add(waveFile);
 			}
@@ -678,8 +673,7 @@ namespace CommonLib.DAQ
 		private void ErrorNotifyHandler(object sender, EventArgs e)
 		{
 			var ring = sender as FFTRingArray;
-			var tag = ring.Tag;
-			var channel = (int)tag;
+			var channel = (int)ring.Tag;
 			string[] aliasName = { "2#主变", "灯泡头", "灯泡体", "排水环" };
 			var eventArgs = e as ErrorArgs;
 			// Card and channel numbers are shown 1-based.

@@ -74,8 +74,8 @@ namespace CommonLib.DAQ
             }
             set
             {
-                bool o = m_Enable;
-                if (o != value)
+                bool oldValue = m_Enable;
+                if (oldValue != value)
                 {
                     if (value)
                     {
@@ -89,7 +89,7 @@ namespace CommonLib.DAQ
                         m_Enable = value;
                     }
 
-                    if (o != m_Enable) OnPropertyChanged("Enable");
+                    if (oldValue != m_Enable) OnPropertyChanged("Enable");
                 }
             }
         }
@@ -140,8 +140,7 @@ namespace CommonLib.DAQ
             ThreadRead = new Thread(TaskRead);
             ThreadRead.IsBackground = true;
             ThreadRead.Start();
-            string str = (HostName + "初始化完成");
-            LogStorage.Logs.Add(LogLevel.Trace, str);
+            LogStorage.Logs.Add(LogLevel.Trace, HostName + "初始化完成");
             return ok;
         }
 
@@ -267,11 +266,10 @@ namespace CommonLib.DAQ
             int retStatus = 0;
             const int BATCH = 1000;
             // 4 channels × 32000 = 128000 values, that is one second of all four channels.
-            const int BUFFER_MAX = VK70xNMC.MAX_CH_NUM * 32000;
+            const int BUFFER_MAX = VK70xNMC.MAX_CH_NUM * DATA_COUNT_PERCH;
             try
             {
-                Thread thread = Thread.CurrentThread;
-                thread.Name = this.HostName + " Capture Thread";
+                Thread.CurrentThread.Name = this.HostName + " Capture Thread";
 
                 // Cleared on the read thread so that a kill set before a restart does not end the
                 // new loop at once.

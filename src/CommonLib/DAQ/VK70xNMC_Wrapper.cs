@@ -241,13 +241,13 @@ namespace CommonLib.DAQ
         /// <summary>
         /// Byte-by-byte equality of two arrays. Arrays of different length are never equal.
         /// </summary>
-        private static bool check_hex(byte[] num1, byte[] num2)
+        private static bool check_hex(byte[] data, byte[] reference)
         {
-            if (num1.Length != num2.Length)//如果带检测数组长度与参考数组的长度不一致，表示不连续
+            if (data.Length != reference.Length)//如果带检测数组长度与参考数组的长度不一致，表示不连续
                 return false;
-            for(int i=0;i<num1.Length;i++)
+            for(int i=0;i<data.Length;i++)
             {
-                if (num1[i] != num2[i])
+                if (data[i] != reference[i])
                     return false;
             }
             return true;
