@@ -49,12 +49,10 @@ namespace CommonLib.IO
                 FileInfo[] fsInfo = fDirInfo.GetFiles("*.*");
                 var retInfos = fsInfo.Where((info) =>
                 {
-                    bool ret = false;
                     // info.Extension already carries the dot, so GetExtension returns it
                     // unchanged.
                     string ext = Path.GetExtension(info.Extension).ToLower();
-                    ret = listExt.Contains(ext);
-                    return ret;
+                    return listExt.Contains(ext);
                 });
                 fileInfo.AddRange(retInfos.ToArray());
             }
@@ -64,8 +62,7 @@ namespace CommonLib.IO
                 MessageBox.Show(ex.Message);
             }
 
-            List<FileInfo> retFiles = fileInfo;
-            return retFiles;
+            return fileInfo;
         }
         /// <summary>
         /// Copies files and subfolders recursively. Returns false when the source is missing or any
@@ -122,15 +119,15 @@ namespace CommonLib.IO
                 // An empty path is treated as the current directory.
                 if (strDir == "") strDir = ".\\";
 
-                int noFlag = 0;
+                int shareEnd = 0;
                 if (strDir.StartsWith("\\\\"))
                 {
 
                     // For "\\srv\share\data" this finds "\\srv\share" and checks that the share is
                     // reachable before creating anything. A bare "\\srv\share" skips the check.
-                    if ((noFlag = strDir.IndexOf('\\', 2)) > 0 && (noFlag = strDir.IndexOf('\\', noFlag + 1)) > 0)
+                    if ((shareEnd = strDir.IndexOf('\\', 2)) > 0 && (shareEnd = strDir.IndexOf('\\', shareEnd + 1)) > 0)
                     {
-                        string serverName = strDir.Substring(0, noFlag);
+                        string serverName = strDir.Substring(0, shareEnd);
                         DirectoryInfo directoryInfo = new DirectoryInfo(serverName);
                         if (!directoryInfo.Exists)
                         {

@@ -69,8 +69,7 @@ namespace CommonLib.LOG
             RollingFileAppender roller = new RollingFileAppender();
             // The existing log file is overwritten rather than appended on each start.
             roller.AppendToFile = false;
-            string strname = string.Format("Log\\{0}.log", ExeName);
-            roller.File = strname;
+            roller.File = string.Format("Log\\{0}.log", ExeName);
             roller.Layout = patternLayout;
             roller.MaxSizeRollBackups = 5;
             roller.MaximumFileSize = "10MB";
@@ -149,10 +148,10 @@ namespace CommonLib.LOG
         /// </summary>
         public static string GetFileName()
         {
-            log4net.Repository.ILoggerRepository[] rootRepository = LogManager.GetAllRepositories();
-            for (int i = 0; i < rootRepository.Length; i++)
+            log4net.Repository.ILoggerRepository[] repositories = LogManager.GetAllRepositories();
+            for (int i = 0; i < repositories.Length; i++)
             {
-                log4net.Appender.IAppender[] appenders = rootRepository[i].GetAppenders();
+                log4net.Appender.IAppender[] appenders = repositories[i].GetAppenders();
                 for (int j = 0; j < appenders.Length; j++)
                 {
                     FileAppender tmpAppender = appenders[j] as FileAppender;

@@ -231,7 +231,7 @@ namespace CommonLib.LOG
                 {
                     throw new ArgumentOutOfRangeException();
                 }
-                return elementData.Get(index); ;
+                return elementData.Get(index);
             }
         }
 

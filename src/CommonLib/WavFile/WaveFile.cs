@@ -320,7 +320,7 @@ namespace CommonLib.WavFile
                 wavHander.dataBlock = (ushort)(chanel_cnt * bytesPerSample);
                 wavHander.trans_speed = wavHander.SampleRate * wavHander.dataBlock;
                 // Data length in bytes, for example 1000 points * 1 channel * 16 / 8 = 2000.
-                databuff = new byte[wavHander.wav_len = (uint)(point_cnt * wavHander.Channels * wavHander.sample_bits / 8)]; ;
+                databuff = new byte[wavHander.wav_len = point_cnt * wavHander.Channels * wavHander.sample_bits / 8];
 
                 for (uint i = 0; i < point_cnt; i++)
                 {
@@ -363,8 +363,6 @@ namespace CommonLib.WavFile
                 // With zero channels the method still returns true, but points stays null.
                 if (wavHander.Channels > 0)
                 {
-                    int ss = databuff.Length;
-                    int ChannelCnt = wavHander.Channels;
                     bytesPerSample = (uint)(wavHander.sample_bits / 8);
                     // Frame count, for example 2000 bytes / 2 / 1 channel = 1000 points per
                     // channel.
@@ -444,12 +442,10 @@ namespace CommonLib.WavFile
         /// <returns></returns>
         public string GetWaveFilePath(int carNO, int channel)
         {
-            string card = carNO.ToString();
-            string line = channel.ToString();
             string filepath = DataCollectionSystem.MainForm.configValue.WaveFilePath;
             // The configured path takes board as {0}, channel as {1} and the timestamp as {2},
             // to the millisecond, so batches written within one second keep their own files.
-            string fullpath = string.Format(filepath, card, channel, DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff"));
+            string fullpath = string.Format(filepath, carNO, channel, DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff"));
             string dir = Path.GetDirectoryName(fullpath);
             if (!Directory.Exists(dir))
             {

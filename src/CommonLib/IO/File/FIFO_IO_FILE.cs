@@ -63,13 +63,10 @@ namespace CommonLib.IO.File
             // Board and channel are 1-based in the path and logs.
             carNO = vcardNo + 1;
             channel = vchannel + 1;
-            string card = carNO.ToString();
-            string line = channel.ToString();
-            string SubPath = string.Empty;
             StartTime = System.DateTime.Now;
             // For example, board index 0 and channel index 2 give
             // FIFO_Data\card1\line3\FIFO<timestamp>.cap under the current directory.
-            SubPath = System.Environment.CurrentDirectory + string.Format(@"\FIFO_Data\card{0}\line{1}\FIFO{2}.cap", card, channel, DateTime.Now.ToString("yyyy-MM-dd-HHmmss"));
+            string SubPath = System.Environment.CurrentDirectory + string.Format(@"\FIFO_Data\card{0}\line{1}\FIFO{2}.cap", carNO, channel, DateTime.Now.ToString("yyyy-MM-dd-HHmmss"));
             string dir = Path.GetDirectoryName(SubPath);
             if (!Directory.Exists(dir))
             {
@@ -93,8 +90,7 @@ namespace CommonLib.IO.File
             {
                 // Each buffer becomes one packet stamped with today's midnight, not the current
                 // time.
-                var temp = new PacketCapture(fifoData);
-                fifo_write.Write(temp);
+                fifo_write.Write(new PacketCapture(fifoData));
                 fifo_write.Flush();
 
             }
