@@ -1,3 +1,4 @@
+using CommonLib.LOG;
 using System;
 using System.Net.Sockets;
 using System.Text;
@@ -91,8 +92,7 @@ namespace DataCollectionSystem
         /// <returns>返回校验码低位在前的输出结果</returns>
         public static string CRCForModbus(string data)
         {
-            string oldstring = data;
-            string temp2 = oldstring.Trim();
+            string temp2 = data.Trim();
             string temp3 = temp2.Replace(" ", "");
             // Spaces have already been removed, so commas turned into spaces here stay in the
             // string. hexStringToByteArray strips them again before parsing.
@@ -142,13 +142,12 @@ namespace DataCollectionSystem
         {
             // RelayNO indexes the table directly. Only 0 to 4 are valid, and any other value
             // throws before anything is sent.
-            string relayOnData = RelayON[RelayNO];
-            send(relayOnData);
+            send(RelayON[RelayNO]);
         }
 
         public void RelayCtrlOnAll()
         {
-            global::CommonLib.LOG.LogStorage.Logs.Add(global::CommonLib.LOG.LogLevel.Warning, "继电器闭合");
+            LogStorage.Logs.Add(LogLevel.Warning, "继电器闭合");
             foreach (var item in RelayON)
             {
                 // Each frame waits 100 ms before it is sent, so switching all five relays blocks
@@ -160,7 +159,7 @@ namespace DataCollectionSystem
 
         public void RelayCtrlOffAll()
         {
-            global::CommonLib.LOG.LogStorage.Logs.Add(global::CommonLib.LOG.LogLevel.Warning, "继电器断开");
+            LogStorage.Logs.Add(LogLevel.Warning, "继电器断开");
             foreach (var item in RelayOff)
             {
                 Thread.Sleep(100);
@@ -170,8 +169,7 @@ namespace DataCollectionSystem
 
         public void RelayCtrlOff(int RelayNO)
         {
-            string relayOffData = RelayOff[RelayNO];
-            send(relayOffData);
+            send(RelayOff[RelayNO]);
         }
 
         /// <summary>

@@ -508,17 +508,14 @@ namespace DataCollectionSystem
                 MonitorDevices monitorDevice = monitorDevices.listMonitorDevices[0];
                 TreeNode devicesRoot = new TreeNode(monitorDevice.Name);
                 treeDevices.Nodes.Add(devicesRoot);
-                List<MonitorDevice> lstDevices = monitorDevice.devices;
-                foreach (MonitorDevice node in lstDevices)
+                foreach (MonitorDevice device in monitorDevice.devices)
                 {
-                    TreeNode cardNode = new TreeNode(node.Name);
+                    TreeNode cardNode = new TreeNode(device.Name);
                     devicesRoot.Nodes.Add(cardNode);
 
-                    List<DeviceChannel> nodesList = node.DeviceChannels;
-
-                    foreach (DeviceChannel node1 in nodesList)
+                    foreach (DeviceChannel channel in device.DeviceChannels)
                     {
-                        TreeNode channelNode = new TreeNode(node1.Name);
+                        TreeNode channelNode = new TreeNode(channel.Name);
                         cardNode.Nodes.Add(channelNode);
                     }
                 }
@@ -599,7 +596,7 @@ namespace DataCollectionSystem
 
                     double[] VolArray;
                     double[] FFTArray;
-                    double[] Array;
+                    double[] PointNumbers;
                     double[] Freq;
 
                     DisplayPointArray vol;
@@ -616,7 +613,7 @@ namespace DataCollectionSystem
                     {
                         VolArray = new double[vol.Line1Display.Length];
                         FFTArray = new double[vol.Line1FFTDisplay.Length];
-                        Array = new double[vol.Line1Display.Length];
+                        PointNumbers = new double[vol.Line1Display.Length];
                         Freq = new double[vol.Line1Display.Length];
 
                         for (int i = 0; i < vol.Line1Display.Length; i++)
@@ -627,12 +624,12 @@ namespace DataCollectionSystem
                             FFTArray[i] = vol.Line1FFTDisplay[i];
                             // X runs downward from N to 1, so the first sample is at the right
                             // edge. For example, with 1000 samples: 1000, 999, …, 1.
-                            Array[i] = vol.Line1Display.Length - i;
+                            PointNumbers[i] = vol.Line1Display.Length - i;
                             // A block is one second of samples, so spectrum bin i is i Hz.
                             Freq[i] = i;
                         }
 
-                        DrawLineByData(VolArray, Array);
+                        DrawLineByData(VolArray, PointNumbers);
 
                         DrawLineByData2(FFTArray, Freq);
                     }
@@ -934,7 +931,7 @@ namespace DataCollectionSystem
                 if (colNum > 0)
                 {
                     // Points are removed from the front one at a time until the list is empty.
-                    for (int si1 = colNum, si2 = 0; si2 < si1; si2++)
+                    for (int i = 0; i < colNum; i++)
                     {
                         list1.RemoveAt(0);
                     }
@@ -974,15 +971,14 @@ namespace DataCollectionSystem
                     // Level 2 nodes are channels. Their parent card node carries the host name in
                     // Tag, set in LoadDeviceConfig.
                     string CardName = e.Node.Parent.Tag as string;
-                    DAQCard[] cards = ListDAQCards.Where(DAQCard => DAQCard.HostName == CardName).ToArray();
+                    DAQCard[] cards = ListDAQCards.Where(card => card.HostName == CardName).ToArray();
                     if (cards.Count() > 0)
                     {
                         SelectCardID = cards[0].CardNO;
                         // The channel number is the node's position under its card, counted from
                         // 0.
                         SelectCardChannel = e.Node.Index;
-                        string info = string.Format("选中{0}#卡的{1}通道", SelectCardID + 1, SelectCardChannel + 1);
-                        LogStorage.Logs.Add(LogLevel.Trace, info);
+                        LogStorage.Logs.Add(LogLevel.Trace, string.Format("选中{0}#卡的{1}通道", SelectCardID + 1, SelectCardChannel + 1));
                     }
                     else
                     {
@@ -1088,8 +1084,7 @@ namespace DataCollectionSystem
             {
                 using (FormSystemSetting setting = new FormSystemSetting())
                 {
-                    var result = setting.ShowDialog(); ;
-                    if (result == DialogResult.OK)
+                    if (setting.ShowDialog() == DialogResult.OK)
                     {
                     }
                 }
@@ -1225,33 +1220,33 @@ namespace DataCollectionSystem
             all.Text = "All";
             tabLog.Controls.Add(all);
 
-            TabPage e = MakeLogTabPage(0);
+            TabPage e = MakeLogTabPage((int)LogLevel.Error);
             e.Text = "Error";
             tabLog.Controls.Add(e);
 
-            TabPage w = MakeLogTabPage(1);
+            TabPage w = MakeLogTabPage((int)LogLevel.Warning);
             w.Text = "Warning";
             tabLog.Controls.Add(w);
 
-            TabPage n = MakeLogTabPage(4);
+            TabPage n = MakeLogTabPage((int)LogLevel.Network);
             n.Text = "Network";
             tabLog.Controls.Add(n);
 
-            TabPage report = MakeLogTabPage(7);
+            TabPage report = MakeLogTabPage((int)LogLevel.MOTOR_Error);
             report.Text = "故障报告";
             tabLog.Controls.Add(report);
 
             tabLog.Dock = DockStyle.Fill;
         }
 
-        private TabPage MakeLogTabPage(int LogLevel)
+        private TabPage MakeLogTabPage(int level)
         {
             LogView view = new LogView();
             // Each view refreshes from the shared LogStorage.Logs every 100 ms.
             view.Interval = 100;
             view.Dock = DockStyle.Fill;
             view.Logs = LogStorage.Logs;
-            view.Level = LogLevel;
+            view.Level = level;
             view.AutoScroll = false;
             view.BringToFront();
             view.Columns[0].Resizable = DataGridViewTriState.False;
