@@ -2,6 +2,7 @@ namespace DataCollectionSystem
 {
     using MySql.Data.MySqlClient;
     using System;
+    using System.Collections.Generic;
     using System.Data;
 
     /// <summary>
@@ -42,14 +43,14 @@ namespace DataCollectionSystem
         public string Name = string.Empty;
         public string DAQHostName = string.Empty;
         public bool bEnable = false;
-        public System.Collections.Generic.List<DeviceChannel> DeviceChannels = new System.Collections.Generic.List<DeviceChannel>();
+        public List<DeviceChannel> DeviceChannels = new List<DeviceChannel>();
     }
 
     public class MonitorDevices
     {
         public string Name = string.Empty;
         public bool bEnable = false;
-        public System.Collections.Generic.List<MonitorDevice> devices = new System.Collections.Generic.List<MonitorDevice>();
+        public List<MonitorDevice> devices = new List<MonitorDevice>();
     }
 
     /// <summary>
@@ -57,7 +58,7 @@ namespace DataCollectionSystem
     /// </summary>
     public class ListMonitorDevices
     {
-        public System.Collections.Generic.List<MonitorDevices> listMonitorDevices = new System.Collections.Generic.List<MonitorDevices>();
+        public List<MonitorDevices> listMonitorDevices = new List<MonitorDevices>();
     }
 
     public class MySQLHelper
@@ -74,7 +75,7 @@ namespace DataCollectionSystem
             mysqlCSB.Server = ServerIP;
             // Widening ushort to uint cannot overflow, so every port from 0 to 65535 reaches the
             // builder unchanged.
-            mysqlCSB.Port = (uint)port;
+            mysqlCSB.Port = port;
             mysqlCSB.UserID = userName;
             mysqlCSB.Password = Password;
 

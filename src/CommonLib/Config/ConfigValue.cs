@@ -66,8 +66,7 @@ namespace CommonLib.Config
             ConfigValue config = new ConfigValue();
             try
             {
-                string strValue = string.Empty;
-                strValue = System.IO.File.ReadAllText(FileName);
+                string strValue = System.IO.File.ReadAllText(FileName);
                 config = JsonConvert.DeserializeObject<ConfigValue>(strValue);
                 if (config == null)
                     config = new ConfigValue();
