@@ -68,12 +68,10 @@ namespace DataCollectionSystem
         /// </summary>
         public double[] GetOutPutData()
         {
-            double[] outdata = null;
             ChannelOutput = GetOutputChanel();
             int ii = this.DataStacks[0].Count;
             // 获取最后一个点
-            outdata = this.DataStacks[ChannelOutput][ii - 1];
-            return outdata;
+            return this.DataStacks[ChannelOutput][ii - 1];
         }
         /// <summary>
         /// A negative index is not caught by the range check. Once deepth blocks are stored, the
@@ -91,8 +89,7 @@ namespace DataCollectionSystem
                 ListRMSs[index].RemoveAt(0);
             }
             DataStacks[index].Add(voltages);
-            double ListRMS = GetRMS(voltages, Gains[index]);
-            ListRMSs[index].Add(ListRMS);
+            ListRMSs[index].Add(GetRMS(voltages, Gains[index]));
         }
 
         /// <summary>
@@ -100,9 +97,7 @@ namespace DataCollectionSystem
         /// </summary>
         public static double GetRMS(double[] voltages,double Gain)
         {
-            double rms = 0;
-            rms = GetRMS(voltages);
-            return rms;
+            return GetRMS(voltages);
         }
         /// <summary>
         /// An empty array gives 0/0, which is NaN.
@@ -135,7 +130,7 @@ namespace DataCollectionSystem
             //sin function
             for (Int32 ii=0;ii<cycle;ii++)
             {
-                array[ii]= amp * Math.Sin(2.0 * Math.PI * ((double) ii / (double)cycle));
+                array[ii]= amp * Math.Sin(2.0 * Math.PI * ((double) ii / cycle));
             }
             
             for (Int32 ii = 1; ii < freq; ii++)

@@ -119,7 +119,6 @@ namespace DataCollectionSystem
 
                 for (int i = 0; i < datas.Length; i++)
                 {
-                    str =string.Empty;
                     str = string.Format("{0},{1},", startRowNO, datas[i]);
                     startRowNO++;
                     sw.WriteLine(str);
@@ -158,7 +157,7 @@ namespace DataCollectionSystem
         /// <param name="line1Datas"></param>
         /// <param name="beginTime"></param>
         /// <param name="fileNumber"></param>
-        public static void WriteCVS(double[] line1Datas, DateTime beginTime, int fileNumber)
+        public static void WriteCSV(double[] line1Datas, DateTime beginTime, int fileNumber)
         {
             try
             {
@@ -175,8 +174,7 @@ namespace DataCollectionSystem
                     Stream stream = new FileStream(filePath, FileMode.Create, FileAccess.Write);//清空文件
                     StreamWriter sw = new StreamWriter(stream);
 
-                    string str = string.Empty;
-                    str = string.Format("ID,PointValue,");
+                    string str = string.Format("ID,PointValue,");
                     sw.WriteLine(str);
 
                     // fileNumber is the count of samples read, which can pass the array's
@@ -184,7 +182,6 @@ namespace DataCollectionSystem
                     // samples that the array holds are written.
                     for (int i = 0; i < fileNumber && i < line1Datas.Length; i++)
                     {
-                        str = string.Empty;
                         str = string.Format("{0},{1},", i + 1, line1Datas[i]);
                         sw.WriteLine(str);
                     }

@@ -424,7 +424,7 @@ namespace DataCollectionSystem
                 myPane.YAxis.MajorGrid.Color = Color.Black;
                 myPane.YAxis.MajorGrid.DashOff = 3F;//大刻度线为虚线
                 myPane.Y2Axis.MajorGrid.DashOff = 3F;//大刻度线为虚线
-                double xx = (double)new XDate(DateTime.Now);
+                double xx = new XDate(DateTime.Now);
                 zedGraphControl1.AxisChange();
                 curve3.IsVisible = false;
                 zedGraphControl1.IsShowPointValues = true;
@@ -653,7 +653,7 @@ namespace DataCollectionSystem
 
             // All samples of one file are held in memory before writing. The 1000 is only the
             // starting capacity.
-            List<double> zip = new List<double>(1000);
+            List<double> samples = new List<double>(1000);
 
             try
             {
@@ -671,8 +671,7 @@ namespace DataCollectionSystem
                     int PointPerSecond = 32000;
                     while (true)
                     {
-                        byte[] data = null;
-                        data = fifoRead.Read_FIFO_Data();
+                        byte[] data = fifoRead.Read_FIFO_Data();
 
                         if (data == null)
                         {
@@ -697,7 +696,7 @@ namespace DataCollectionSystem
                             vol[6] = data[i * 8 + 6];
                             vol[7] = data[i * 8 + 7];
                             double v = BitConverter.ToDouble(vol, 0);
-                            zip.Add(v);
+                            samples.Add(v);
                         }
                     }
                 }
@@ -715,26 +714,26 @@ namespace DataCollectionSystem
             {
                 // The write runs from finally, so a read error still exports the samples read so
                 // far. lastrow is passed by ref so the writer can carry state across files.
-                ExcelHelper.WriteCSV(zip.ToArray(), fullFileName, ref lastrow);
+                ExcelHelper.WriteCSV(samples.ToArray(), fullFileName, ref lastrow);
             }
         }
 
         /// <summary>
         /// 批量到处FIFO文件
         /// </summary>
-        public static void BatchExportDataToExcel(object obj)
+        public static void BatchExportDataToExcel(object fileList)
         {
             // The argument must be a List<FileInfo>. Any other type gives null, and Count then
             // throws.
-            List<FileInfo> fileinfos = obj as List<FileInfo>;
+            List<FileInfo> fileinfos = fileList as List<FileInfo>;
             if (fileinfos.Count > 0)
             {
                 // One counter is shared by every file in the batch through ref, so ExportOneFile
                 // sees the value left by the previous file.
-                int i = 0;
+                int lastRow = 0;
                 foreach (FileInfo file in fileinfos)
                 {
-                    ExportOneFile(file.FullName, ref i);
+                    ExportOneFile(file.FullName, ref lastRow);
                 }
             }
         }
@@ -750,16 +749,15 @@ namespace DataCollectionSystem
             try
             {
                 Thread.Sleep(10);
-                recordCount = 0;
                 fileCount = 1;
 
                 string dateTimeBegin = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerStart.Text, numericUpDownHourStart.Value, numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value)));
-                string dateTimeBE = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
+                string dateTimeEnd = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
                 DateTime t_dtBegin = DateTime.Parse(dateTimeBegin);
-                DateTime t_dtEnd = DateTime.Parse(dateTimeBE);
+                DateTime t_dtEnd = DateTime.Parse(dateTimeEnd);
                 // Only whole seconds count here, because the pickers have second resolution. A
                 // start of 10:00:05 and an end of 10:00:06 give 1.
-                int hours = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
+                int rangeLength = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
                 string file = (string)Invoke(new Func<string>(() => Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap"));
                 currentFile = file;
                 fifoRead2.CloseFile();
@@ -782,9 +780,9 @@ namespace DataCollectionSystem
                     int PointPerSecond = 32000;
                     // Each second is 32000 samples, so 1 s gives arrays of 32000 doubles, and 60 s
                     // gives 1,920,000.
-                    hours *= PointPerSecond;
-                    ay = new double[hours];
-                    yy = new double[hours];
+                    rangeLength *= PointPerSecond;
+                    ay = new double[rangeLength];
+                    yy = new double[rangeLength];
                     while (true)
                     {
                         byte[] data = null;
@@ -835,11 +833,11 @@ namespace DataCollectionSystem
                                     LogStorage.Logs.Add(LogLevel.Error, string.Format("recordCount={0} 超范围", recordCount));
                                 recordCount++;
                                 fileCount++;
-                                // The loop stops after exactly `hours` samples. This break leaves
+                                // The loop stops after exactly `rangeLength` samples. This break leaves
                                 // only the inner for loop. The reader is closed first, so the next
                                 // Read_FIFO_Data call returns null or empty and ends the outer
                                 // loop.
-                                if (recordCount >= hours)
+                                if (recordCount >= rangeLength)
                                 {
                                     fifoRead2.CloseFile();
                                     stopReadFile = false;
@@ -865,7 +863,7 @@ namespace DataCollectionSystem
             {
                 // The finally block writes whatever was collected, even after an exception. ay is
                 // null if the failure happened before the file was opened.
-                ExcelHelper.WriteCVS(ay, DateTime.Now, recordCount);
+                ExcelHelper.WriteCSV(ay, DateTime.Now, recordCount);
             }
         }
 
@@ -877,10 +875,9 @@ namespace DataCollectionSystem
             try
             {
                 int language = 0;
-                int kf = 0;
                 // comboBox3 is a DropDownList, so its text is always one of the designer values
                 // from 10 to 60000 ms.
-                kf = int.Parse(comboBox3.Text);
+                int kf = int.Parse(comboBox3.Text);
                 double cell = kf / 10.0;
                 // language is a local fixed at 0, so only the first branch runs.
                 if (language == 0)
@@ -936,9 +933,8 @@ namespace DataCollectionSystem
 
                 // ShowLine reads the file on a separate thread. It reads the picker and tree
                 // controls, and DrawLineByData draws its points, on the UI thread.
-                Thread th = new Thread(new ThreadStart(ShowLine));
-                showLineThread = th;
-                th.Start();
+                showLineThread = new Thread(new ThreadStart(ShowLine));
+                showLineThread.Start();
             }
             catch (Exception ex)
             {
@@ -958,12 +954,12 @@ namespace DataCollectionSystem
                 fileCount = 1;
 
                 string dateTimeBegin = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}",dateTimePickerStart.Text,numericUpDownHourStart.Value,numericUpDownMinutsStart.Value, numericUpDownSecondStart.Value)));
-                string dateTimeBE = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
+                string dateTimeEnd = (string)Invoke(new Func<string>(() => string.Format("{0} {1}:{2}:{3}", dateTimePickerEnd.Text, numericUpDownHour.Value, numericUpDownMinutsEnd.Value, numericUpDownSecondEnd.Value)));
                 DateTime t_dtBegin = DateTime.Parse(dateTimeBegin);
-                DateTime t_dtEnd = DateTime.Parse(dateTimeBE);
+                DateTime t_dtEnd = DateTime.Parse(dateTimeEnd);
                 // This is the selected range in whole seconds. Multiplied by 32000 below, it is
                 // the number of samples to plot.
-                int hours = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
+                int rangeLength = (int)(t_dtEnd - t_dtBegin).TotalMilliseconds / 1000;
                 // The selected node must be a file node at level 2: device, then group, then file.
                 // Otherwise Parent.Parent is null and the exception is logged.
                 string file = (string)Invoke(new Func<string>(() => Environment.CurrentDirectory + @"\FIFO_Data\" + treeView1.SelectedNode.Parent.Parent.Text + "\\" + treeView1.SelectedNode.Parent.Text + "\\" + treeView1.SelectedNode.Text + ".cap"));
@@ -975,9 +971,9 @@ namespace DataCollectionSystem
                 if (fifoRead.Init_Read_Stream(file))
                 {
                     int PointPerSecond = 32000;
-                    hours *= PointPerSecond;
-                    double[] ay = new double[hours];
-                    double[] yy = new double[hours];
+                    rangeLength *= PointPerSecond;
+                    double[] ay = new double[rangeLength];
+                    double[] yy = new double[rangeLength];
                     while (true)
                     {
                         // The stop flag is checked per block and per sample, so an export can
@@ -1021,7 +1017,7 @@ namespace DataCollectionSystem
                             recordCount++;
                             // The check uses ==, so a zero-length range never matches and the
                             // whole file is read.
-                            if (recordCount == hours)
+                            if (recordCount == rangeLength)
                             {
                                 fifoRead.CloseFile();
                                 break;
@@ -1044,8 +1040,7 @@ namespace DataCollectionSystem
         /// </summary>
         private void reNewCaptureFile(string fileName)
         {
-            List<DAQCard> lstDaqCard = MainForm.ListDAQCards;
-            foreach (DAQCard daqCard in lstDaqCard)
+            foreach (DAQCard daqCard in MainForm.ListDAQCards)
             {
                 foreach (FIFO_IO_FILE file in daqCard.ListFIFOFile)
                 {
