@@ -25,12 +25,12 @@ namespace DataCollectionSystem
 
         // Writes run on the card's read thread, so an unreachable server must not hold it long.
         private WebClient client = new WebClient { Timeout = TimeSpan.FromSeconds(5) };
-        private ConfigValue.InflexDBServer server;
+        private ConfigValue.InfluxDBServer server;
 
         /// <summary>
         /// Keeps the server and creates its database if it does not exist yet.
         /// </summary>
-        public void Init(ConfigValue.InflexDBServer server)
+        public void Init(ConfigValue.InfluxDBServer server)
         {
             this.server = server;
             Post("query", "q=" + Uri.EscapeDataString("CREATE DATABASE \"" + server.DBName + "\""), string.Empty);

@@ -98,12 +98,12 @@ namespace DataCollectionSystem.Tests
             var flux = new WriteFluxDB();
             int logged = LogStorage.Logs.Count(LogLevel.Network);
 
-            flux.Init(new ConfigValue.InflexDBServer { URL = "http://127.0.0.1:" + port, DBName = "dcs_l12" });
+            flux.Init(new ConfigValue.InfluxDBServer { URL = "http://127.0.0.1:" + port, DBName = "dcs_l12" });
             flux.Wirte_waveform("127.0.0.1", "0", 1f);
             Assert.Equal(logged + 2, LogStorage.Logs.Count(LogLevel.Network));
             Assert.Contains("InfluxDB write 失败", LastNetworkLog());
 
-            flux.Init(new ConfigValue.InflexDBServer { DBName = "dcs_l12" });
+            flux.Init(new ConfigValue.InfluxDBServer { DBName = "dcs_l12" });
             Influx("DROP DATABASE dcs_l12");
             flux.Wirte_waveform("127.0.0.1", "0", 1f);
             Assert.Contains("InfluxDB write 失败: 404", LastNetworkLog());

@@ -38,9 +38,9 @@ namespace CommonLib.Config
         }
 
 
-        public InflexDBServer InflexDBServers = new InflexDBServer();
+        public InfluxDBServer InflexDBServers = new InfluxDBServer();
 
-        public class InflexDBServer
+        public class InfluxDBServer
         {
             public string DBName = "OnSite";
             public string URL = "http://127.0.0.1:8086";
