@@ -668,7 +668,7 @@ namespace DataCollectionSystem
                 string groupName = s[s.Length - 1];
                 if (fifoRead.Init_Read_Stream(fullFileName))
                 {
-                    int PointPerSecond = 32000;
+                    int PointPerSecond = VK70xNMC.SAMPLING_RATE;
                     while (true)
                     {
                         byte[] data = fifoRead.Read_FIFO_Data();
@@ -777,7 +777,7 @@ namespace DataCollectionSystem
                 int startSecond = 0;
                 if (fifoRead2.Init_Read_Stream(file))
                 {
-                    int PointPerSecond = 32000;
+                    int PointPerSecond = VK70xNMC.SAMPLING_RATE;
                     // Each second is 32000 samples, so 1 s gives arrays of 32000 doubles, and 60 s
                     // gives 1,920,000.
                     rangeLength *= PointPerSecond;
@@ -970,7 +970,7 @@ namespace DataCollectionSystem
                 fifoRead.CloseFile();
                 if (fifoRead.Init_Read_Stream(file))
                 {
-                    int PointPerSecond = 32000;
+                    int PointPerSecond = VK70xNMC.SAMPLING_RATE;
                     rangeLength *= PointPerSecond;
                     double[] ay = new double[rangeLength];
                     double[] yy = new double[rangeLength];
