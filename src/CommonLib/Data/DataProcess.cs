@@ -1,3 +1,4 @@
+using CommonLib.DAQ;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +16,7 @@ namespace DataCollectionSystem.CommonLib.Data
     /// </summary>
     public class DataProcess
     {
-        private const int SamplingRate = 32000;
+        private const int SamplingRate = VK70xNMC.SAMPLING_RATE;
         private const int HistoryLength = 60;
         // The anomaly rule needs this many earlier blocks before it judges one.
         private const int MinHistory = 10;
